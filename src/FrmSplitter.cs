@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Microsoft.Win32;
 using Redemption;
-using QUARENOR.Log;
 
 
 namespace QUARENOR.SplitPST

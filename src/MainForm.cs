@@ -423,19 +423,19 @@ namespace QUARENOR.SplitPST
             try
             {
                 // Nothing happens until a split has produced a compare table. If the CSV already
-                // exists it is opened as-is; otherwise it is written first. Process.Start opens it
-                // with the program associated with .csv.
+                // exists it is opened as-is; otherwise it is written first. xdg-open opens it with
+                // the program associated with .csv: Mono's own shell execute never hands the file on.
                 if (m_ComparePST != null) 
                 {
                     Application.DoEvents();
                     if (System.IO.File.Exists(m_destPSTPath + "ComparePST.csv"))
                     {
-                        Process.Start(m_destPSTPath + "ComparePST.csv");
+                        Process.Start("xdg-open", "\"" + (m_destPSTPath + "ComparePST.csv").Replace('\\', '/') + "\"");
                     }
                     else
                     {
                         m_SplitStatusControl.ComparePstView(m_ComparePST, m_destPSTPath + "ComparePST.csv");
-                        Process.Start(m_destPSTPath + "ComparePST.csv");
+                        Process.Start("xdg-open", "\"" + (m_destPSTPath + "ComparePST.csv").Replace('\\', '/') + "\"");
                     }
                 }
                

@@ -43,7 +43,7 @@ namespace QUARENOR.SplitPST
                     cbxMaxYear.SelectedIndex = cbxMaxYear.Items.Count - 1;
                 }
                 Application.DoEvents();
-                cbxMaxYear.SelectedItem = cbxMaxYear.SelectedIndex;
+                cbxMaxYear.SelectedItem = cbxMaxYear.Items[cbxMaxYear.SelectedIndex];
                 cbxMaxYear.SelectedText = cbxMaxYear.SelectedItem.ToString();
             }
             catch (Exception)

@@ -225,7 +225,7 @@ namespace QUARENOR.SplitPST
                 m_percent = 100;
                 percentEvent();
                 hideProgressBarEvent();
-                SysTools.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", SysTools.Gadgets.Choice.OK, SysTools.Gadgets.IconType.INFORMATION);
+                PrinoVex.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", PrinoVex.Gadgets.Choice.OK, PrinoVex.Gadgets.IconType.INFORMATION);
             }
         }
 
@@ -393,7 +393,7 @@ namespace QUARENOR.SplitPST
                         {
                             // The trial limit is checked before the count is incremented. Breaking
                             // ends this job's copy loop, and the saving below still runs.
-                            if ((SysTools.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
+                            if ((PrinoVex.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
                             {
                                 break;
                             }
@@ -854,7 +854,7 @@ namespace QUARENOR.SplitPST
                 m_percent = 100;
                 percentEvent();
                 hideProgressBarEvent();
-                SysTools.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", SysTools.Gadgets.Choice.OK, SysTools.Gadgets.IconType.INFORMATION);
+                PrinoVex.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", PrinoVex.Gadgets.Choice.OK, PrinoVex.Gadgets.IconType.INFORMATION);
             }
         }
         private void splitBySelDateOldFormat(RDOFolder f_startFolder, string f_storeName,
@@ -970,7 +970,7 @@ namespace QUARENOR.SplitPST
                     for (msgNoBeforeDate = 1; msgNoBeforeDate <= rdoItemsBeforeDate.Count; msgNoBeforeDate++)
                     {
                         //////////////////////demo version 50 limit////////////
-                        if ((SysTools.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
+                        if ((PrinoVex.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
                         {
                             break;
                         }
@@ -1023,7 +1023,7 @@ namespace QUARENOR.SplitPST
                     for (msgNoAfterDate = 1; msgNoAfterDate <= rdoItemsAfterDate.Count; msgNoAfterDate++)
                     {
                         //////////////////////demo version 50 limit////////////
-                        if ((SysTools.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
+                        if ((PrinoVex.Gadgets.Util.IsFullVersion() == false && m_demoCnt > 50))
                         {
                             break;
                         }

@@ -313,7 +313,7 @@ namespace QUARENOR.SplitPST
                     hideProgressBarEventHandler();
                 }
                 ObjectHolder.m_objLogFile.Debug("Split Done.................." + DateTime.Now);
-                PrinoVex.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", Gadgets.Choice.OK, Gadgets.IconType.INFORMATION);
+                PrinoVex.Gadgets.Util.ShowAlert("QUARENOR", "QUARENOR Split Magic", "Split Done Successfully.", PrinoVex.Gadgets.Choice.OK, PrinoVex.Gadgets.IconType.INFORMATION);
             }
         }
 
@@ -488,8 +488,9 @@ namespace QUARENOR.SplitPST
 
                 Application.DoEvents();
 
-                // The 1-based position is what gets reported to the item-count event.
-                ind = i + 1;
+                // i is already the 1-based position, and it is what gets reported to the
+                // item-count event.
+                ind = i;
 
                 // MAPI size in bytes; dividing by 1024 gives KB to match m_lSizeToSplit. For
                 // example 3,145,728 bytes becomes 3072 KB.

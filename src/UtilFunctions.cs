@@ -428,12 +428,12 @@ namespace QUARENOR.SplitPST
                     }
 
                     // Recursion happens outside the per-folder try, so a folder whose row failed
-                    // is still descended into. The COM reference is released only for folders that
+                    // is still descended into. A folder that is a COM object is released only when it
                     // had subfolders, after their walk.
                     if (Folder.Folders.Count > 0)
                     {
                         addCompareTableColumns(Folder, ref m_objCompareTable);
-                        if (Folder != null)
+                        if (Folder != null && System.Runtime.InteropServices.Marshal.IsComObject(Folder))
                         {
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(Folder);
                         }

@@ -45,6 +45,7 @@ namespace PrinoVex.Gadgets
                 form.Text = "Activate " + product;
                 form.ClientSize = new Size(324, 99);
                 form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.StartPosition = FormStartPosition.CenterParent;
                 form.AcceptButton = activate;
                 form.CancelButton = cancel;
                 form.ShowDialog();

@@ -168,6 +168,11 @@ sealed class Wizard : IDisposable
         get { return Form.leftPanel.Controls[0]; }
     }
 
+    public string HelpTitle
+    {
+        get { return Form.CheatSheetPanel.Controls[0].Controls[1].Text; }
+    }
+
     public T Find<T>(string name) where T : Control
     {
         return (T)Form.Controls.Find(name, true).Single();

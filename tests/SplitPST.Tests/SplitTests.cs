@@ -103,7 +103,10 @@ public class SplitTests
             Assert.Equal(new[] { "PST_1.pst", "PST_2.pst" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(name => name));
             Assert.Equal(new[] { "A", "B", "C" }, Subjects(Path.Combine(output, "PST_1.pst"), "Inbox"));
             Assert.Equal(new[] { "D", "E" }, Subjects(Path.Combine(output, "PST_2.pst"), "Sent"));
+            Assert.Equal("PST File : PST_2.pst", wizard.Find<Label>("lblPstName").Text);
             Assert.Equal("Items : 2", wizard.Find<Label>("lblItemCount").Text);
+            wizard.Click("btnCancel");
+            Assert.IsType<SelectSourcePST>(wizard.Page);
         }
     }
 

@@ -11,11 +11,6 @@ public class WizardTests
 {
     private readonly string dir = NewFolder();
 
-    private static string helpTitle(Wizard wizard)
-    {
-        return wizard.Form.CheatSheetPanel.Controls[0].Controls[1].Text;
-    }
-
     [Fact]
     public void StartsOnPageOneWithItsHelp()
     {
@@ -23,7 +18,7 @@ public class WizardTests
         {
             Assert.Equal("QUARENOR Split Magic v2.3 - Demo Version", wizard.Form.Text);
             Assert.IsType<SelectSourcePST>(wizard.Page);
-            Assert.Equal("Select Source PST", helpTitle(wizard));
+            Assert.Equal("Select Source PST", wizard.HelpTitle);
         }
     }
 
@@ -40,14 +35,14 @@ public class WizardTests
 
             wizard.Source(source, "rbtnSplitBySize");
             Assert.IsType<Split_Option>(wizard.Page);
-            Assert.Equal("Split Option", helpTitle(wizard));
+            Assert.Equal("Split Option", wizard.HelpTitle);
             wizard.Click("btnNext");
             Assert.Equal(new[] { Message.DestinationPathError }, Alerts.Take());
 
             wizard.Find<TextBox>("txtDestination").Text = dir;
             wizard.Click("btnNext");
             Assert.IsType<PSTDetails>(wizard.Page);
-            Assert.Equal("PST Details", helpTitle(wizard));
+            Assert.Equal("PST Details", wizard.HelpTitle);
             wizard.Click("btnPrevious");
             Assert.IsType<Split_Option>(wizard.Page);
 
@@ -58,7 +53,19 @@ public class WizardTests
             wizard.Click("btnCancel");
             Assert.Equal(new[] { Message.ConfirmationOnClose, Message.ConfirmationOnClose }, Alerts.Take());
             Assert.IsType<SelectSourcePST>(wizard.Page);
-            Assert.Equal("Select Source PST", helpTitle(wizard));
+            Assert.Equal("Select Source PST", wizard.HelpTitle);
+
+            wizard.Click("btnNext");
+            wizard.Find<TextBox>("txtDestination").Text = dir;
+            wizard.Click("btnNext");
+            wizard.Click("btnCancel");
+            Assert.IsType<SelectSourcePST>(wizard.Page);
+            Alerts.Answer = "No";
+            wizard.Form.exitMenuItem.PerformClick();
+            wizard.Click("btnCancel");
+            Assert.True(wizard.Form.Visible);
+            Assert.Equal(new[] { Message.ConfirmationOnClose, "Are you sure, you like to close this application ?",
+                "Are you sure, you like to close this application ?" }, Alerts.Take());
         }
     }
 
@@ -152,6 +159,8 @@ public class WizardTests
             wizard.Source(source, "rbtnSplitBiDate");
             wizard.Find<DateTimePicker>("dtpSelectDate").Value = new DateTime(2012, 1, 1);
             string output = wizard.Run(Path.Combine(dir, "out"));
+            Assert.Equal("Progress Report", wizard.HelpTitle);
+            Assert.False(wizard.Find<ProgressBar>("progressBar").Visible);
             wizard.Click("btnCompare");
             Assert.Equal(new[]
             {

@@ -45,13 +45,21 @@ static class Alerts
         }
     }
 
+    private static string[] seenSoFar()
+    {
+        lock (seen)
+        {
+            return seen.ToArray();
+        }
+    }
+
     /// <summary>
     /// Pumps this thread's messages until an alert with that text has been answered.
     /// </summary>
     public static void WaitFor(string text)
     {
         DateTime end = DateTime.Now.AddSeconds(60);
-        while (!seen.Contains(text))
+        while (!Array.Exists(seenSoFar(), alert => alert == text))
         {
             Assert.True(DateTime.Now < end, "no alert: " + text);
             Application.DoEvents();

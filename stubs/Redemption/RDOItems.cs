@@ -87,7 +87,7 @@ namespace Redemption
                     string value;
                     if (mails[i].Fields.TryGetValue(field, out value) && value.Length > 0)
                     {
-                        row[field] = table.Columns[field].DataType == typeof(string) ? (object)value : Convert.ChangeType(value, table.Columns[field].DataType, CultureInfo.InvariantCulture);
+                        row[field] = Convert.ChangeType(value, table.Columns[field].DataType, CultureInfo.InvariantCulture);
                     }
                 }
                 row["Position"] = i;

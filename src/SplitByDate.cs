@@ -266,7 +266,6 @@ namespace QUARENOR.SplitPST
                                 + "beforeDateSearch    ->  " + ex.StackTrace
                                 + Environment.NewLine
                                 + ex.Message);
-                throw ex;
             }
             finally
             {
@@ -306,7 +305,6 @@ namespace QUARENOR.SplitPST
                                 + "beforeDateSearch    ->  " + ex.StackTrace
                                 + Environment.NewLine
                                 + ex.Message);
-                throw ex;
             }
             finally
             {
@@ -372,10 +370,10 @@ namespace QUARENOR.SplitPST
                         rdoDestPstStore = rdoSessionDest.LogonPstStore(strDestPath, rdoMsgFileFormat.rdoMsgFileAnsi, pstName);
                     }
                     // Any folders already under the root of the opened file are deleted, so the
-                    // copy starts from an empty tree.
-                    foreach (RDOFolder folder in rdoDestPstStore.IPMRootFolder.Folders)
+                    // copy starts from an empty tree. The last goes first, so no folder is skipped.
+                    for (int folderNo = rdoDestPstStore.IPMRootFolder.Folders.Count; folderNo >= 1; folderNo--)
                     {
-                        folder.Delete();
+                        rdoDestPstStore.IPMRootFolder.Folders[folderNo].Delete();
                     }
                     // The root's own path is seeded into the map, so items that sit directly in
                     // the root go to the destination root without a folder lookup.
@@ -424,7 +422,8 @@ namespace QUARENOR.SplitPST
                             {
                                 // Classes outside this list are copied through an .msg file in the
                                 // startup folder, and the listed classes are copied with CopyTo.
-                                // The same file name is overwritten for every item.
+                                // The same file name is overwritten for every item, so the two
+                                // jobs take turns with it.
                                 if (((RDOMail)dataRow).MessageClass != "IPM.Note" &&
                                  ((RDOMail)dataRow).MessageClass != "IPM.Appointment" &&
                                  ((RDOMail)dataRow).MessageClass != "IPM.Task" &&
@@ -434,11 +433,14 @@ namespace QUARENOR.SplitPST
                                  ((RDOMail)dataRow).MessageClass != "IPM.TaskRequest.Update" &&
                                  ((RDOMail)dataRow).MessageClass != "IPM.Contact")
                                 {
-                                    fiTempMail = new FileInfo(Application.StartupPath + "\\import.msg");
-                                    ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
-                                    rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
-                                    rdoMail.Import(fiTempMail.ToString(), 3);
-                                    rdoMail.Save();
+                                    lock (this)
+                                    {
+                                        fiTempMail = new FileInfo(Application.StartupPath + "\\import.msg");
+                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
+                                        rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
+                                        rdoMail.Import(fiTempMail.ToString(), 3);
+                                        rdoMail.Save();
+                                    }
                                 }
                                 else
                                 {
@@ -461,25 +463,28 @@ namespace QUARENOR.SplitPST
                                 {
                                     Application.DoEvents();
                                     MessageBox.Show(ex.Message);
-                                    fiTempMail = new FileInfo(Application.StartupPath + "\\Temp Mail");
-                                    if (!(Directory.Exists(fiTempMail.FullName)))
+                                    lock (this)
                                     {
-                                        Directory.CreateDirectory(fiTempMail.FullName);
-                                    }
-                                    fiTempMail = new FileInfo(fiTempMail.FullName + "\\import.msg");
-                                    ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
-                                    rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
-                                    rdoMail.Import(fiTempMail.ToString(), 3);
-                                    rdoMail.Save();
-                                    fiTempMail = new FileInfo(fiTempMail.ToString());
-                                    if (fiTempMail.Exists)
-                                    {
-                                        fiTempMail.Delete();
-                                    }
-                                    fiTempMail = new FileInfo(Application.StartupPath + "\\Temp Mail");
-                                    if (Directory.Exists(fiTempMail.FullName))
-                                    {
-                                        Directory.Delete(fiTempMail.FullName, true);
+                                        fiTempMail = new FileInfo(Application.StartupPath + "\\Temp Mail");
+                                        if (!(Directory.Exists(fiTempMail.FullName)))
+                                        {
+                                            Directory.CreateDirectory(fiTempMail.FullName);
+                                        }
+                                        fiTempMail = new FileInfo(fiTempMail.FullName + "\\import.msg");
+                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
+                                        rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
+                                        rdoMail.Import(fiTempMail.ToString(), 3);
+                                        rdoMail.Save();
+                                        fiTempMail = new FileInfo(fiTempMail.ToString());
+                                        if (fiTempMail.Exists)
+                                        {
+                                            fiTempMail.Delete();
+                                        }
+                                        fiTempMail = new FileInfo(Application.StartupPath + "\\Temp Mail");
+                                        if (Directory.Exists(fiTempMail.FullName))
+                                        {
+                                            Directory.Delete(fiTempMail.FullName, true);
+                                        }
                                     }
                                 }
                                 catch (Exception exp)
@@ -502,9 +507,13 @@ namespace QUARENOR.SplitPST
                     Application.DoEvents();
                     // One int column per output file is added to the compare table, named after
                     // the file. The count pass below fills that column. The Before_ and After_
-                    // names differ, so the two jobs never add the same column name.
-                    m_objCompareTable.Columns.Add(objThreadSplitByDate.m_PSTName, typeof(int));
-                    m_UtilFunctionsControl.AddCountOfSubFolderForSingleCopy(rdoDestPstStore.IPMRootFolder as RDOFolder2, objThreadSplitByDate.m_PSTName, ref m_objCompareTable);
+                    // names differ, so the two jobs never add the same column name. The table
+                    // is shared, so the two jobs change it one at a time.
+                    lock (this)
+                    {
+                        m_objCompareTable.Columns.Add(objThreadSplitByDate.m_PSTName, typeof(int));
+                        m_UtilFunctionsControl.AddCountOfSubFolderForSingleCopy(rdoDestPstStore.IPMRootFolder as RDOFolder2, objThreadSplitByDate.m_PSTName, ref m_objCompareTable);
+                    }
                     // The store is saved before Logoff so the copied items are written to the file
                     // before the session is released.
                     rdoDestPstStore.Save();
@@ -794,8 +803,8 @@ namespace QUARENOR.SplitPST
                     System.IO.Directory.CreateDirectory(m_DestinationPath);
                 }
                 Application.DoEvents();
-                // Fills m_iTotalFoldCnt, the denominator for the progress figure in
-                // splitBySelDateOldFormatExec.
+                // Fills m_iTotalFoldCnt, which with the root is the denominator for the progress
+                // figure in splitBySelDateOldFormatExec.
                 getFolderCount(m_ObjSourceStore.IPMRootFolder);
                 m_UtilFunctionsControl.InitialiseDatatable(m_ObjSourceStore.IPMRootFolder, ref m_objCompareTable);
                 Application.DoEvents();
@@ -985,6 +994,7 @@ namespace QUARENOR.SplitPST
                                         + "splitBySelDateOldFormat    ->  " + ex.StackTrace
                                         + Environment.NewLine
                                         + ex.Message);
+                            continue;
                         }
                         copyMail(rdoMail, m_ObjDestFolder);
                         folCnt++;
@@ -1038,6 +1048,7 @@ namespace QUARENOR.SplitPST
                                         + "splitBySelDateOldFormat    ->  " + ex.StackTrace
                                         + Environment.NewLine
                                         + ex.Message);
+                            continue;
                         }
                         copyMail(rdoMail, m_ObjDestFolder);
                         folCnt++;
@@ -1045,9 +1056,9 @@ namespace QUARENOR.SplitPST
                     }
                 }
                 Application.DoEvents();
-                // Progress is the share of folders visited against the count from getFolderCount.
-                // For example, 3 of 12 folders gives (3 / 12) * 100 = 25.
-                float temp = ((float)m_FolderCounter / (float)m_iTotalFoldCnt) * 100;
+                // Progress is the share of folders visited against the count from getFolderCount
+                // and the root. For example, 3 of 12 folders gives (3 / 12) * 100 = 25.
+                float temp = ((float)m_FolderCounter / (float)(m_iTotalFoldCnt + 1)) * 100;
                 this.m_percent = (int)temp;
                 percentEvent();
             }
@@ -1217,9 +1228,9 @@ namespace QUARENOR.SplitPST
             {
                 // Existing folders under this destination folder are deleted first, so rerunning
                 // against the same file rebuilds the tree rather than adding duplicates.
-                foreach (RDOFolder folder in f_destRootFolder.Folders)
+                for (int folderNo = f_destRootFolder.Folders.Count; folderNo >= 1; folderNo--)
                 {
-                    folder.Delete();
+                    f_destRootFolder.Folders[folderNo].Delete();
                 }
                 foreach (RDOFolder folder in f_startFolder.Folders)
                 {

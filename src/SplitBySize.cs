@@ -347,7 +347,11 @@ namespace QUARENOR.SplitPST
 
                 // Only the file format differs between the branches, following the caller's flag.
                 // Each store gets a new session, and its display name is "Split_" plus the
-                // sanitised name.
+                // sanitised name. The session of the store before is logged off.
+                if (m_objRDOSession != null)
+                {
+                    m_objRDOSession.Logoff();
+                }
                 if (f_bIsUnicode)
                 {
                     m_objRDOSession = new RDOSession();
@@ -369,9 +373,10 @@ namespace QUARENOR.SplitPST
                     this.m_subFolderList.Clear();
                     this.rootflag = false;
                     this.m_pstList.Add(f_strPSTName);
-                    foreach (RDOFolder item in this.m_objDestFolderStore.IPMRootFolder.Folders)
+                    // The last goes first, so no folder is skipped.
+                    for (int folderNo = this.m_objDestFolderStore.IPMRootFolder.Folders.Count; folderNo >= 1; folderNo--)
                     {
-                        item.Delete();
+                        this.m_objDestFolderStore.IPMRootFolder.Folders[folderNo].Delete();
                     }
                     Application.DoEvents();
                 }
@@ -433,8 +438,9 @@ namespace QUARENOR.SplitPST
                 // report reflects the store as it stands when the next folder starts.
                 this.m_UtilFunctionControl.AddCountOfSubFolderForSingleCopy((RDOFolder2)m_objDestFolderStore.IPMRootFolder, "PST_" + this.m_iPstCnt, ref this.m_objCompareTable);
 
-                // Integer-truncated percentage of folders done; for example 3 of 12 gives 25.
-                float Percent = (float)this.m_iFoldCnt / (float)this.m_iTotalFoldCnt * 100;
+                // Integer-truncated percentage of folders done, the root among them; for example 3
+                // of 12 gives 25.
+                float Percent = (float)this.m_iFoldCnt / (float)(this.m_iTotalFoldCnt + 1) * 100;
                 this.m_percent = (int)Percent;
                 if (percentEventHandler != null)
                 {

@@ -205,7 +205,11 @@ namespace QUARENOR.SplitPST
                     // A new event is made for each year, and only the one made last is waited on
                     // below. It is set in the finally of whichever year brings m_siNumBusy to
                     // zero. Each year is called directly, so that is the last year, and its event
-                    // is already set by the time of the wait.
+                    // is already set by the time of the wait. The year before's event is closed.
+                    if (m_yearSingleEvent != null)
+                    {
+                        m_yearSingleEvent.Close();
+                    }
                     m_yearSingleEvent = new ManualResetEvent(false);
                     ThreadPoolYearlyData p_objThreadPoolYearlyData = new ThreadPoolYearlyData(p_destPSTPath, m_ObjSourceStore.Name, m_ObjSourceStore, iYearCount, l_iyearCount, f_bIsUnicode);
                     l_iyearCount++;
@@ -213,6 +217,7 @@ namespace QUARENOR.SplitPST
                     Application.DoEvents();
                 }
                 m_yearSingleEvent.WaitOne();
+                m_yearSingleEvent.Close();
             }
             catch (Exception ex)
             {
@@ -288,10 +293,11 @@ namespace QUARENOR.SplitPST
                         pstDestStore = rdosession.LogonPstStore(l_destpstPath, rdoMsgFileFormat.olPunicode, l_stPSTName, null, null);
                     }
                     // Removes any folders the destination store holds under its root, so only
-                    // folders mirrored from the source receive items.
-                    foreach (RDOFolder rdoFolder in pstDestStore.IPMRootFolder.Folders)
+                    // folders mirrored from the source receive items. The last goes first, so no
+                    // folder is skipped.
+                    for (int folderNo = pstDestStore.IPMRootFolder.Folders.Count; folderNo >= 1; folderNo--)
                     {
-                        rdoFolder.Delete();
+                        pstDestStore.IPMRootFolder.Folders[folderNo].Delete();
                     }
                     if (newSearchFolder.Items.Count > 0)
                     {
@@ -422,8 +428,6 @@ namespace QUARENOR.SplitPST
                     m_objCompareTable.Columns.Add(l_objThreadPoolData.m_Year.ToString(), typeof(int));
                     m_UtilFunctionControl.AddCountOfSubFolderForSingleCopy((RDOFolder2)pstDestStore.IPMRootFolder, l_objThreadPoolData.m_Year.ToString(), ref m_objCompareTable);
                     pstDestStore.Save();
-                    // The store is saved before the session logs off.
-                    rdosession.Logoff();
                 }
                 else
                 {
@@ -449,8 +453,17 @@ namespace QUARENOR.SplitPST
             }
             finally
             {
+                // The store is saved before the session logs off, and the session logs off even
+                // when the year failed.
+                if (rdosession != null)
+                {
+                    rdosession.Logoff();
+                }
                 //remove the temporary search folder
-                newSearchFolder.Delete();
+                if (newSearchFolder != null)
+                {
+                    newSearchFolder.Delete();
+                }
                 Application.DoEvents();
                 ObjectHolder.m_objLogFile.Debug(l_objThreadPoolData.m_Year+" thread has done the job successfully");
                 // m_siNumBusy starts at the number of years, so only the last year to finish
@@ -684,6 +697,8 @@ namespace QUARENOR.SplitPST
                         {
                             ObjectHolder.m_objLogFile.Error(System.DateTime.Now + "SplitByYear   ->  findFolderThreadPool    ->  " + exc.StackTrace + System.Environment.NewLine + exc.Message);
                         }
+                        // The next year opens its own store, or has none when it has no items.
+                        m_DestPstStore = null;
                     }
                     m_iyearCnt++;
                     {
@@ -778,6 +793,11 @@ namespace QUARENOR.SplitPST
                         m_pstName = "pst_" + f_currYear;
                         l_destPstPath = m_DestinationPath + m_pstName + ".pst";
 						
+                        // The session of the folder before is logged off; this folder opens its own.
+                        if (m_objRDOSession != null)
+                        {
+                            m_objRDOSession.Logoff();
+                        }
                         m_objRDOSession = new RDOSession();
 
                         if (f_bIsUnicode)
@@ -978,9 +998,9 @@ namespace QUARENOR.SplitPST
             try
             {
                 //To delete already created items in PST (Considering entire PST is generated for a single item copy)
-                foreach (RDOFolder rdoDeletefolder in f_destRootFolder.Folders)
+                for (int iFolder = f_destRootFolder.Folders.Count; iFolder >= 1; iFolder--)
                 {
-                    rdoDeletefolder.Delete();
+                    f_destRootFolder.Folders[iFolder].Delete();
                 }
                 String l_foldName;
                 foreach (RDOFolder rdoFolder in f_startFolder.Folders)

@@ -64,6 +64,30 @@ public class SplitTests
     }
 
     /// <summary>
+    /// Posts go through a message file; the two jobs copy theirs at the same time, and each
+    /// lands in its own file.
+    /// </summary>
+    [Fact]
+    public void ByDateWithSearchFoldersKeepsEachJobApart()
+    {
+        string[] before = Enumerable.Range(1, 25).Select(i => "B" + i).ToArray(), after = Enumerable.Range(1, 25).Select(i => "A" + i).ToArray();
+        string source = Write(dir, Folder("Inbox", 0, before.Select(s => Item("IPM.Post", s, "ReceivedTime", "2012-11-01T00:00:00"))
+            .Concat(after.Select(s => Item("IPM.Post", s, "ReceivedTime", "2012-12-01T00:00:00"))).ToArray()));
+        SelectSourcePST page = new SelectSourcePST();
+        page.m_SourcePSTFilePath = source;
+        page.OpenPST();
+        string output = Path.Combine(dir, "out") + Path.DirectorySeparatorChar;
+        Alerts.Take();
+        SplitByDate split = new SplitByDate(new SplitStatus(source, output));
+        split.Split(new DateTime(2012, 11, 15), page.m_ObjSourceStore, page.m_ObjRDOSession, output, true);
+        Alerts.WaitFor("Split Done Successfully.");
+        Assert.Equal(before.OrderBy(s => s), Subjects(Path.Combine(output, "Before_2012-11-15.pst"), "Inbox"));
+        Assert.Equal(after.OrderBy(s => s), Subjects(Path.Combine(output, "After_2012-11-15.pst"), "Inbox"));
+        Assert.Equal(new[] { "Split Done Successfully." }, Alerts.Take());
+        Assert.Equal(new object[] { 25, 25 }, split.m_objCompareTable.Rows.Find("\\\\\\Inbox").ItemArray.Skip(3).OrderBy(n => n));
+    }
+
+    /// <summary>
     /// The new format splits with search folders into "2011.pst", the old one with Restrict into
     /// "pst_2011.pst"; a year without items gets no file.
     /// </summary>

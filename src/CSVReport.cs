@@ -21,42 +21,49 @@ namespace QUARENOR.SplitPST
 
             StreamWriter myFile = new StreamWriter(strFilePath, false);
 
-            int iColCount = dtable.Columns.Count;
-
-            for (int i = 0; i < iColCount; i++)
+            // The file is closed even when writing fails, so it is not left locked.
+            try
             {
-                myFile.Write(dtable.Columns[i]);
-                if (i < iColCount - 1)
-                {
-                    myFile.Write(StringConstants.StringComma);
-                }
-            }
-            myFile.Write(myFile.NewLine);
+                int iColCount = dtable.Columns.Count;
 
-            foreach (DataRow dr in dtable.Rows)
-            {
                 for (int i = 0; i < iColCount; i++)
                 {
-                    // A DBNull cell writes nothing, but its comma is still written so later
-                    // columns stay aligned.
-                    if (!Convert.IsDBNull(dr[i]))
-                    {
-                        strRowData = dr[i].ToString();
-                        // "%2F" is decoded before "%25", so an encoded "%252F" ends as "%2F"
-                        // rather than "/".
-                        strRowData = strRowData.Replace("%2F", "/");
-                        strRowData = strRowData.Replace("%25", "%");
-                        strRowData = strRowData.Replace("%5C", "\\");
-                        myFile.Write(strRowData);
-                    }
+                    myFile.Write(dtable.Columns[i]);
                     if (i < iColCount - 1)
                     {
                         myFile.Write(StringConstants.StringComma);
                     }
                 }
                 myFile.Write(myFile.NewLine);
+
+                foreach (DataRow dr in dtable.Rows)
+                {
+                    for (int i = 0; i < iColCount; i++)
+                    {
+                        // A DBNull cell writes nothing, but its comma is still written so later
+                        // columns stay aligned.
+                        if (!Convert.IsDBNull(dr[i]))
+                        {
+                            strRowData = dr[i].ToString();
+                            // "%2F" is decoded before "%25", so an encoded "%252F" ends as "%2F"
+                            // rather than "/".
+                            strRowData = strRowData.Replace("%2F", "/");
+                            strRowData = strRowData.Replace("%25", "%");
+                            strRowData = strRowData.Replace("%5C", "\\");
+                            myFile.Write(strRowData);
+                        }
+                        if (i < iColCount - 1)
+                        {
+                            myFile.Write(StringConstants.StringComma);
+                        }
+                    }
+                    myFile.Write(myFile.NewLine);
+                }
             }
-            myFile.Close();
+            finally
+            {
+                myFile.Close();
+            }
         }
     }
 }

@@ -225,7 +225,11 @@ namespace QUARENOR.SplitPST
                 }
                 Application.DoEvents();
                 // A new details page is built on every Next, so it always reflects the current
-                // source and options.
+                // source and options. The one it replaces is released.
+                if (m_PstDetailsControl != null)
+                {
+                    m_PstDetailsControl.Dispose();
+                }
                 m_PstDetailsControl = new PSTDetails(m_SelectSourcePSTControl.m_SourcePSTFilePath, m_SelectSourcePSTControl.m_OutlookFormat, m_SplitOptionControl.m_DestinationPath, m_SplitOptionControl.m_splitOption);
                 m_PstDetailsControl.Dock = DockStyle.Fill;
                 m_PstDetailsControl.Previous += new PSTDetails.OnPrevious(m_PstDetailsControl_Previous);
@@ -455,10 +459,11 @@ namespace QUARENOR.SplitPST
         /// The first checked option wins. If none is checked, m_SplitOptionControl keeps its
         /// previous instance; on the first pass it is null, so VisibilityCheck throws and the error
         /// is logged. A new instance is made on every Next, so the handlers attached by the caller
-        /// go to a fresh control and never pile up.
+        /// go to a fresh control and never pile up; the one it replaces is released.
         /// </summary>
         void createSplitPSTObjectControl()
         {
+            Split_Option previousSplitOptionControl = m_SplitOptionControl;
             try
             {
                 Application.DoEvents();
@@ -492,6 +497,10 @@ namespace QUARENOR.SplitPST
                     
                 }
                 Application.DoEvents();
+                if (previousSplitOptionControl != null && previousSplitOptionControl != m_SplitOptionControl)
+                {
+                    previousSplitOptionControl.Dispose();
+                }
                 m_SplitOptionControl.VisibilityCheck();
             }
             catch (Exception ex)
@@ -501,7 +510,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// Joins the keys of the chosen folders with commas, e.g. keys "Inbox" and "Sent" give
+        /// Joins the names of the chosen folders with commas, e.g. names "Inbox" and "Sent" give
         /// "Inbox,Sent". Hashtable order is not defined, so the order of the names can vary. With
         /// no folders chosen, ObjectHolder.subSplitOptionText is left unchanged.
         /// </summary>
@@ -517,11 +526,11 @@ namespace QUARENOR.SplitPST
                 {
                     foreach (System.Collections.DictionaryEntry item in m_SelectFoldersControl.m_FolderPathHashTable)
                     {
-                        subSplitOptionText = subSplitOptionText + item.Key.ToString() + ",";
+                        subSplitOptionText = subSplitOptionText + item.Value.ToString() + ",";
                     }
                     if (subSplitOptionText.Length > 0)
                     {
-                        // Drops the trailing comma added after the last key.
+                        // Drops the trailing comma added after the last name.
                         subSplitOptionText = subSplitOptionText.Substring(0, subSplitOptionText.Length - 1);
                     }
                     Application.DoEvents();

@@ -28,8 +28,8 @@ namespace QUARENOR.SplitPST
         private static int m_counter = 0;
         private int m_percent;
         /// <summary>
-        /// Keys are node display text such as "Inbox [12]", with null values, so nodes whose text
-        /// is equal share one key.
+        /// Keys are the checked nodes, and values their display text such as "Inbox [12]", so
+        /// nodes whose text is equal keep one entry each.
         /// </summary>
         public Hashtable m_FolderPathHashTable;
         
@@ -38,6 +38,10 @@ namespace QUARENOR.SplitPST
         private RDOFolder m_objSourceRootFolder;
 
         private string m_pstFile;
+        /// <summary>
+        /// The regular weight that empty folders show in, one for the whole tree.
+        /// </summary>
+        private Font m_regularFont;
 
         
         public SelectFolders(RDOSession objRDOSession, RDOPstStore objSourceStore, string pstFile)
@@ -52,6 +56,7 @@ namespace QUARENOR.SplitPST
 
             XmlConfigurator.Configure();
             InitializeComponent();
+            m_regularFont = new Font(tvwPSTFile.Font, FontStyle.Regular);
         }
 
         public void PopulateTree()
@@ -93,43 +98,50 @@ namespace QUARENOR.SplitPST
                 Application.DoEvents();
                 foreach (RDOFolder folder in startFolder.Folders)
                 {
-
-                    if (!isChild)
+                    // A folder that cannot be read is logged and left out, and its siblings
+                    // still follow.
+                    try
                     {
+                        if (!isChild)
+                        {
 
-                        // m_counter is static, so its value carries over between instances.
-                        m_counter++;
+                            // m_counter is static, so its value carries over between instances.
+                            m_counter++;
 
-                        // The loop only runs when the root has folders, so m_totalFolderCount is
-                        // not zero here. For example, 3 of 12 folders gives 25.
-                        float f = (float)m_counter / m_totalFolderCount * 100;
-                        m_percent = (int)f;
-                    }
-                    TreeNode node = new TreeNode(folder.Name + " [" + folder.Items.Count + "]");
+                            // The loop only runs when the root has folders, so m_totalFolderCount is
+                            // not zero here. For example, 3 of 12 folders gives 25.
+                            float f = (float)m_counter / m_totalFolderCount * 100;
+                            m_percent = (int)f;
+                        }
+                        TreeNode node = new TreeNode(folder.Name + " [" + folder.Items.Count + "]");
 
-                    // The tree font is bold, so empty folders show in regular weight and folders
-                    // with items stand out.
-                    if (folder.Items.Count == 0)
-                    {
-                        Font fontBold = new Font(tvwPSTFile.Font, FontStyle.Regular);
-                        node.NodeFont = fontBold;
-                    }
+                        // The tree font is bold, so empty folders show in regular weight and folders
+                        // with items stand out.
+                        if (folder.Items.Count == 0)
+                        {
+                            node.NodeFont = m_regularFont;
+                        }
 
-                    Application.DoEvents();                    
-                    node.ImageIndex = 1;
-                    node.SelectedImageIndex = 1;
+                        Application.DoEvents();                    
+                        node.ImageIndex = 1;
+                        node.SelectedImageIndex = 1;
 
-                    rootNode.Nodes.Add(node);
+                        rootNode.Nodes.Add(node);
 
-                    // Recursion depth follows the folder nesting. Deeper calls pass true so they
-                    // leave the progress count alone.
-                    if (folder.Folders.Count > 0)
-                    {
+                        // Recursion depth follows the folder nesting. Deeper calls pass true so they
+                        // leave the progress count alone.
+                        if (folder.Folders.Count > 0)
+                        {
+                            Application.DoEvents();
+                            creatingPSTTreeView(folder, node, true);
+                        }
+
                         Application.DoEvents();
-                        creatingPSTTreeView(folder, node, true);
                     }
-
-                    Application.DoEvents();
+                    catch (Exception e)
+                    {
+                        m_objLogFile.Error("Reciever class creatingPSTTreeView() : " + e.Message);
+                    }
                 }
             }
             catch (Exception e)
@@ -150,17 +162,17 @@ namespace QUARENOR.SplitPST
                 Application.DoEvents();
                 if (node.Checked)
                 {
-                    if (!m_FolderPathHashTable.Contains(node.Text.ToString()))
+                    if (!m_FolderPathHashTable.Contains(node))
                     {
-                        m_FolderPathHashTable.Add(node.Text.ToString(), null);
+                        m_FolderPathHashTable.Add(node, node.Text.ToString());
                     }
                 }
                 else
                 {
                     Application.DoEvents();
-                    if (m_FolderPathHashTable.Contains(node.Text.ToString()))
+                    if (m_FolderPathHashTable.Contains(node))
                     {
-                        m_FolderPathHashTable.Remove(node.Text.ToString());
+                        m_FolderPathHashTable.Remove(node);
                     }
                 }
             }
@@ -256,6 +268,10 @@ namespace QUARENOR.SplitPST
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                m_regularFont.Dispose();
+            }
         }
 
         private void InitializeComponent()

@@ -288,9 +288,9 @@ namespace QUARENOR.SplitPST
                 // the Find below misses the row.
                 if (FolderPath != string.Empty)
                 {
-                    if (FolderPath.Contains("\\n"))
+                    if (FolderPath.Contains("\n"))
                     {
-                        FolderPath = FolderPath.Replace("\\n", StringConstants.StringUnderScore);
+                        FolderPath = FolderPath.Replace("\n", StringConstants.StringUnderScore);
                     }
 
                     if (FolderPath.Contains(StringConstants.StringComma))
@@ -298,9 +298,9 @@ namespace QUARENOR.SplitPST
                         FolderPath = FolderPath.Replace(StringConstants.StringComma, StringConstants.StringUnderScore);
                     }
 
-                    if (FolderPath.Contains("\\r\\n"))
+                    if (FolderPath.Contains("\r"))
                     {
-                        FolderPath = FolderPath.Replace("\\r\\n", StringConstants.StringUnderScore);
+                        FolderPath = FolderPath.Replace("\r", StringConstants.StringUnderScore);
                     }
                 }
 
@@ -383,9 +383,9 @@ namespace QUARENOR.SplitPST
                         // would split the field.
                         if (internalFoldName != string.Empty)
                         {
-                            if (internalFoldName.Contains("\\n"))
+                            if (internalFoldName.Contains("\n"))
                             {
-                                internalFoldName = internalFoldName.Replace("\\n", StringConstants.StringUnderScore);
+                                internalFoldName = internalFoldName.Replace("\n", StringConstants.StringUnderScore);
                             }
 
                             if (internalFoldName.Contains(StringConstants.StringComma))
@@ -393,18 +393,18 @@ namespace QUARENOR.SplitPST
                                 internalFoldName = internalFoldName.Replace(StringConstants.StringComma, StringConstants.StringUnderScore);
                             }
 
-                            if (internalFoldName.Contains("\\r\\n"))
+                            if (internalFoldName.Contains("\r"))
                             {
-                                internalFoldName = internalFoldName.Replace("\\r\\n", StringConstants.StringUnderScore);
+                                internalFoldName = internalFoldName.Replace("\r", StringConstants.StringUnderScore);
                             }
                         }
 
 
                         if (displayFoldName != string.Empty)
                         {
-                            if (displayFoldName.Contains("\\n"))
+                            if (displayFoldName.Contains("\n"))
                             {
-                                displayFoldName = displayFoldName.Replace("\\n", StringConstants.StringUnderScore);
+                                displayFoldName = displayFoldName.Replace("\n", StringConstants.StringUnderScore);
                             }
 
                             if (displayFoldName.Contains(StringConstants.StringComma))
@@ -412,9 +412,9 @@ namespace QUARENOR.SplitPST
                                 displayFoldName = displayFoldName.Replace(StringConstants.StringComma, StringConstants.StringUnderScore);
                             }
 
-                            if (displayFoldName.Contains("\\r\\n"))
+                            if (displayFoldName.Contains("\r"))
                             {
-                                displayFoldName = displayFoldName.Replace("\\r\\n", StringConstants.StringUnderScore);
+                                displayFoldName = displayFoldName.Replace("\r", StringConstants.StringUnderScore);
                             }
                         }
 

@@ -110,7 +110,8 @@ public class WizardTests
     public void SelectedFolderTreeChecksSubfoldersAndNamesThem()
     {
         string source = Write(dir, Folder("Inbox", 0, Mail("A", "2012-01-01T00:00:00"),
-            Folder("Projects", 0, Mail("B", "2012-01-01T00:00:00"), Mail("C", "2012-01-01T00:00:00"))), Folder("Sent", 0));
+            Folder("Projects", 0, Mail("B", "2012-01-01T00:00:00"), Mail("C", "2012-01-01T00:00:00")), Folder("Archive", 0)),
+            Folder("Sent", 0, Folder("Archive", 0)));
         using (Wizard wizard = new Wizard())
         {
             wizard.Source(source, "rbtnSplitSelFolder");
@@ -120,10 +121,14 @@ public class WizardTests
             inbox.Checked = true;
             Assert.True(inbox.Nodes[0].Checked);
             Assert.False(root.Nodes[1].Checked);
+            // Sent's "Archive [0]" reads as Inbox's does; unchecking it leaves Inbox's chosen.
+            root.Nodes[1].Checked = true;
+            root.Nodes[1].Checked = false;
+            Assert.False(root.Nodes[1].Nodes[0].Checked);
 
             wizard.Find<TextBox>("txtDestination").Text = dir;
             wizard.Click("btnNext");
-            Assert.Equal(new[] { "Inbox [1]", "Projects [2]" }, ObjectHolder.subSplitOptionText.Split(',').OrderBy(name => name));
+            Assert.Equal(new[] { "Archive [0]", "Inbox [1]", "Projects [2]" }, ObjectHolder.subSplitOptionText.Split(',').OrderBy(name => name));
         }
     }
 

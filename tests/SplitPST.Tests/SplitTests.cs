@@ -52,15 +52,28 @@ public class SplitTests
     [Fact]
     public void ByDateWithSearchFoldersPutsEachItemOnOneSide()
     {
-        string source = dated();
+        splitWithSearchFolders(dated());
+        assertDated(searchOutput);
+    }
+
+    private string searchOutput
+    {
+        get { return Path.Combine(dir, "out") + Path.DirectorySeparatorChar; }
+    }
+
+    /// <summary>
+    /// SplitByDate.Split at 2012-11-15 into searchOutput, until its closing alert.
+    /// </summary>
+    private SplitByDate splitWithSearchFolders(string source)
+    {
         SelectSourcePST page = new SelectSourcePST();
         page.m_SourcePSTFilePath = source;
         page.OpenPST();
-        string output = Path.Combine(dir, "out") + Path.DirectorySeparatorChar;
         Alerts.Take();
-        new SplitByDate(new SplitStatus(source, output)).Split(new DateTime(2012, 11, 15), page.m_ObjSourceStore, page.m_ObjRDOSession, output, true);
+        SplitByDate split = new SplitByDate(new SplitStatus(source, searchOutput));
+        split.Split(new DateTime(2012, 11, 15), page.m_ObjSourceStore, page.m_ObjRDOSession, searchOutput, true);
         Alerts.WaitFor("Split Done Successfully.");
-        assertDated(output);
+        return split;
     }
 
     /// <summary>
@@ -73,16 +86,9 @@ public class SplitTests
         string[] before = Enumerable.Range(1, 25).Select(i => "B" + i).ToArray(), after = Enumerable.Range(1, 25).Select(i => "A" + i).ToArray();
         string source = Write(dir, Folder("Inbox", 0, before.Select(s => Item("IPM.Post", s, "ReceivedTime", "2012-11-01T00:00:00"))
             .Concat(after.Select(s => Item("IPM.Post", s, "ReceivedTime", "2012-12-01T00:00:00"))).ToArray()));
-        SelectSourcePST page = new SelectSourcePST();
-        page.m_SourcePSTFilePath = source;
-        page.OpenPST();
-        string output = Path.Combine(dir, "out") + Path.DirectorySeparatorChar;
-        Alerts.Take();
-        SplitByDate split = new SplitByDate(new SplitStatus(source, output));
-        split.Split(new DateTime(2012, 11, 15), page.m_ObjSourceStore, page.m_ObjRDOSession, output, true);
-        Alerts.WaitFor("Split Done Successfully.");
-        Assert.Equal(before.OrderBy(s => s), Subjects(Path.Combine(output, "Before_2012-11-15.pst"), "Inbox"));
-        Assert.Equal(after.OrderBy(s => s), Subjects(Path.Combine(output, "After_2012-11-15.pst"), "Inbox"));
+        SplitByDate split = splitWithSearchFolders(source);
+        Assert.Equal(before.OrderBy(s => s), Subjects(Path.Combine(searchOutput, "Before_2012-11-15.pst"), "Inbox"));
+        Assert.Equal(after.OrderBy(s => s), Subjects(Path.Combine(searchOutput, "After_2012-11-15.pst"), "Inbox"));
         Assert.Equal(new[] { "Split Done Successfully." }, Alerts.Take());
         Assert.Equal(new object[] { 25, 25 }, split.m_objCompareTable.Rows.Find("\\\\\\Inbox").ItemArray.Skip(3).OrderBy(n => n));
     }

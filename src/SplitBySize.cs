@@ -355,12 +355,12 @@ namespace QUARENOR.SplitPST
                 if (f_bIsUnicode)
                 {
                     m_objRDOSession = new RDOSession();
-                    m_objDestFolderStore = m_objRDOSession.LogonPstStore(strDestPSTPath, rdoMsgFileFormat.rdoUnicodeOutlook97, "Split_" + f_strPSTName);
+                    m_objDestFolderStore = m_objRDOSession.LogonPstStore(strDestPSTPath, rdoMsgFileFormat.rdoMsgFileUnicode, "Split_" + f_strPSTName);
                 }
                 else
                 {
                     m_objRDOSession = new RDOSession();
-                    m_objDestFolderStore = m_objRDOSession.LogonPstStore(strDestPSTPath, rdoMsgFileFormat.rdoAnsiOutlook97, "Split_" + f_strPSTName);
+                    m_objDestFolderStore = m_objRDOSession.LogonPstStore(strDestPSTPath, rdoMsgFileFormat.rdoMsgFileAnsi, "Split_" + f_strPSTName);
                 }
                 Application.DoEvents();
 

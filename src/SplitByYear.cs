@@ -286,11 +286,11 @@ namespace QUARENOR.SplitPST
                     rdosession = new RDOSession();
                     if (l_bIsuniCode)
                     {
-                        pstDestStore = rdosession.LogonPstStore(l_destpstPath, rdoMsgFileFormat.olUnicode, l_stPSTName, null, null);
+                        pstDestStore = rdosession.LogonPstStore(l_destpstPath, rdoMsgFileFormat.rdoMsgFileUnicode, l_stPSTName, null, null);
                     }
                     else
                     {
-                        pstDestStore = rdosession.LogonPstStore(l_destpstPath, rdoMsgFileFormat.olPunicode, l_stPSTName, null, null);
+                        pstDestStore = rdosession.LogonPstStore(l_destpstPath, rdoMsgFileFormat.rdoMsgFileAnsi, l_stPSTName, null, null);
                     }
                     // Removes any folders the destination store holds under its root, so only
                     // folders mirrored from the source receive items. The last goes first, so no
@@ -805,11 +805,11 @@ namespace QUARENOR.SplitPST
                             // The destination store gets the source store's display name, so
                             // folder paths in both stores match and findSimilarFoldObj can look
                             // them up by path.
-                            m_DestPstStore = m_objRDOSession.LogonPstStore(l_destPstPath, rdoMsgFileFormat.olUnicode, f_storeName, null, null);
+                            m_DestPstStore = m_objRDOSession.LogonPstStore(l_destPstPath, rdoMsgFileFormat.rdoMsgFileUnicode, f_storeName, null, null);
                         }
                         else
                         {
-                            m_DestPstStore = m_objRDOSession.LogonPstStore(l_destPstPath, rdoMsgFileFormat.olPunicode, f_storeName, null, null);
+                            m_DestPstStore = m_objRDOSession.LogonPstStore(l_destPstPath, rdoMsgFileFormat.rdoMsgFileAnsi, f_storeName, null, null);
                         }
 
                         //copy all folders to destination PST

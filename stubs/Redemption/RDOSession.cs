@@ -13,9 +13,7 @@ namespace Redemption
 {
     public enum rdoMsgFileFormat
     {
-        rdoMsgFileAnsi = 0, rdoMsgFileUnicode = 1,
-        rdoAnsiOutlook97 = 0, rdoUnicodeOutlook97 = 1,
-        olPunicode = 0, olUnicode = 1
+        rdoMsgFileAnsi = 0, rdoMsgFileUnicode = 1
     }
 
     public enum rdoDefaultFolders

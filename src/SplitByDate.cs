@@ -436,9 +436,9 @@ namespace QUARENOR.SplitPST
                                     lock (this)
                                     {
                                         fiTempMail = new FileInfo(Application.StartupPath + "\\import.msg");
-                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
+                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
-                                        rdoMail.Import(fiTempMail.ToString(), 3);
+                                        rdoMail.Import(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail.Save();
                                     }
                                 }
@@ -471,9 +471,9 @@ namespace QUARENOR.SplitPST
                                             Directory.CreateDirectory(fiTempMail.FullName);
                                         }
                                         fiTempMail = new FileInfo(fiTempMail.FullName + "\\import.msg");
-                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), 3);
+                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
-                                        rdoMail.Import(fiTempMail.ToString(), 3);
+                                        rdoMail.Import(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail.Save();
                                         fiTempMail = new FileInfo(fiTempMail.ToString());
                                         if (fiTempMail.Exists)
@@ -645,22 +645,22 @@ namespace QUARENOR.SplitPST
                         switch (destFolderType)
                         {
                             case 0:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 6);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderInbox);
                                 break;
                             case 1:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 9);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderCalendar);
                                 break;
                             case 2:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 10);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderContacts);
                                 break;
                             case 3:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 13);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderTasks);
                                 break;
                             case 4:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 11);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderJournal);
                                 break;
                             case 5:
-                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, 12);
+                                rdoDestFolder = rdoSubFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderNotes);
                                 break;
                             default:
                                 rdoDestFolder = rdoSubFolder.Folders.Add(folderName);
@@ -1085,9 +1085,9 @@ namespace QUARENOR.SplitPST
                     && rdoMail.MessageClass != "IPM.TaskRequest" && rdoMail.MessageClass != "IPM.TaskRequest.Update" && rdoMail.MessageClass != "IPM.Contact")
                 {
                     string fileName = Application.StartupPath + "\\import.msg";
-                    rdoMail.SaveAs(fileName, 3);
+                    rdoMail.SaveAs(fileName, rdoSaveAsType.olMSG);
                     RDOMail newmail = objDestFolder.Items.Add(objDestFolder.DefaultItemType);
-                    newmail.Import(fileName, 3);
+                    newmail.Import(fileName, rdoSaveAsType.olMSG);
                     newmail.Save();
                 }
                 else
@@ -1244,27 +1244,27 @@ namespace QUARENOR.SplitPST
                     switch (folder.DefaultItemType)
                     {
                         case 0:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 6) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderInbox) as RDOFolder2;
                             break;
                         case 1:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 9) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderCalendar) as RDOFolder2;
                             break;
                         case 2:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 10) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderContacts) as RDOFolder2;
                             break;
                         case 3:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 13) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderTasks) as RDOFolder2;
                             break;
                         case 4:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 11) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderJournal) as RDOFolder2;
                             break;
                         case 5:
-                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 12) as RDOFolder2;
+                            m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderNotes) as RDOFolder2;
                             break;
                         default:
                             try
                             {
-                                m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, 6) as RDOFolder2;
+                                m_ObjDestFolder = f_destRootFolder.Folders.Add(folderName, rdoDefaultFolders.olFolderInbox) as RDOFolder2;
                             }
                             catch (Exception ex)
                             {

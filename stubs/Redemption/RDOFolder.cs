@@ -149,7 +149,7 @@ namespace Redemption
         /// </summary>
         public RDOFolder Add(string Name, object Type = null)
         {
-            RDOFolder2 folder = new RDOFolder2(m_parent.Store, m_parent, Name, ItemTypeOf(Type == null ? 6 : Convert.ToInt32(Type)));
+            RDOFolder2 folder = new RDOFolder2(m_parent.Store, m_parent, Name, ItemTypeOf(Type == null ? (int)rdoDefaultFolders.olFolderInbox : Convert.ToInt32(Type)));
             lock (m_parent.Store.Lock)
             {
                 m_parent.SubFolders.Add(folder);
@@ -170,13 +170,13 @@ namespace Redemption
 
         internal static int ItemTypeOf(int folderType)
         {
-            switch (folderType)
+            switch ((rdoDefaultFolders)folderType)
             {
-                case 9: return 1;
-                case 10: return 2;
-                case 13: return 3;
-                case 11: return 4;
-                case 12: return 5;
+                case rdoDefaultFolders.olFolderCalendar: return 1;
+                case rdoDefaultFolders.olFolderContacts: return 2;
+                case rdoDefaultFolders.olFolderTasks: return 3;
+                case rdoDefaultFolders.olFolderJournal: return 4;
+                case rdoDefaultFolders.olFolderNotes: return 5;
                 default: return 0;
             }
         }

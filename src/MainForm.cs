@@ -26,13 +26,13 @@ namespace QUARENOR.SplitPST
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripButton ActivateToolStripButton;
         private ToolStripSeparator toolStripSeparator3;
-        private ToolStripButton ExirToolStripButton;
+        private ToolStripButton ExitToolStripButton;
         internal Panel CheatSheetPanel;
         public MenuStrip menuStrip1;
-        public ToolStripMenuItem toolStripMenuItem7;
+        public ToolStripMenuItem fileMenuItem;
         public ToolStripMenuItem openMenuItem;
         public ToolStripMenuItem exitMenuItem;
-        public ToolStripMenuItem toolStripMenuItem10;
+        public ToolStripMenuItem helpMenuItem;
         public ToolStripMenuItem aboutMenuItem;
         private ToolStripButton OpentoolStripBtn;
         private ToolStripSeparator toolStripSeparator2;

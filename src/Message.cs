@@ -87,7 +87,7 @@ namespace QUARENOR.SplitPST
         /// The file dialog filter takes the form "description|pattern". Without the bar the dialog
         /// filter is rejected.
         /// </summary>
-        internal const string PSTFileDialogFilterError = "PST files .pst|*.pst";
+        internal const string PSTFileDialogFilter = "PST files .pst|*.pst";
 
         #endregion
         

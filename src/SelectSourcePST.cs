@@ -56,7 +56,7 @@ namespace QUARENOR.SplitPST
         {
             using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
             {
-                dialog.Filter = Message.PSTFileDialogFilterError;
+                dialog.Filter = Message.PSTFileDialogFilter;
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     m_SourcePSTFilePath = dialog.FileName;

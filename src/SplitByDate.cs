@@ -30,7 +30,7 @@ namespace QUARENOR.SplitPST
         private string m_DestinationPath;
         private int m_iTotalFoldCnt;
         private int m_percent;
-        private int m_iyearCnt;
+        private int m_iDoneJobCnt;
         private RDOSession m_objRDOSession;
         private RDOFolder2 m_ObjDestFolder;
         private RDOPstStore m_rdoBeforeDestPstStore;
@@ -82,7 +82,7 @@ namespace QUARENOR.SplitPST
             // in.
             percentEvent += new PercentIncrement(updateProgressBarValue);
             labelEvent += new LabelUpdate(updateLabels);
-            hideProgressBarEvent += new OnHideProgressBar(SplitBySize_hideProgressBarEvent);
+            hideProgressBarEvent += new OnHideProgressBar(SplitByDate_hideProgressBarEvent);
             itemCntByDateEvent += new UpdateItemCountByDate(incrementItemCountByDate);
         }
         #endregion
@@ -93,7 +93,7 @@ namespace QUARENOR.SplitPST
             Application.DoEvents();
             SplitStatusControl.UpdateItemCntByDate(itemCnt, folderName, pstName);
         }
-        private void SplitBySize_hideProgressBarEvent()
+        private void SplitByDate_hideProgressBarEvent()
         {
             try
             {
@@ -105,7 +105,7 @@ namespace QUARENOR.SplitPST
             catch (Exception ex)
             {
                 ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "SplitByDate    ->  "
-                                + "SplitBySize_hideProgressBarEvent    ->  " + ex.StackTrace
+                                + "SplitByDate_hideProgressBarEvent    ->  " + ex.StackTrace
                                 + Environment.NewLine
                                 + ex.Message);
             }
@@ -527,10 +527,10 @@ namespace QUARENOR.SplitPST
                     this.m_FolderName = "No Mails For " + this.m_selDate;
                 }
                 labelEvent.Invoke();
-                m_iyearCnt++;
-                // Each finished job adds one to m_iyearCnt, so progress reads 50 after the first
+                m_iDoneJobCnt++;
+                // Each finished job adds one to m_iDoneJobCnt, so progress reads 50 after the first
                 // job and 100 after the second.
-                this.m_percent = (int)(((m_iyearCnt) / 2.0f) * 100);
+                this.m_percent = (int)(((m_iDoneJobCnt) / 2.0f) * 100);
                 percentEvent();
                 Application.DoEvents();
             }

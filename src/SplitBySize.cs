@@ -281,7 +281,7 @@ namespace QUARENOR.SplitPST
                 this.m_objSourceRDOSession = f_rdoSession;
                 this.getFolderCount(this.m_objSourceStore.IPMRootFolder);
                 this.m_UtilFunctionControl.InitialiseDatatable(m_objSourceStore.IPMRootFolder, ref m_objCompareTable);
-                this.createNewPstByDate("PST_" + this.m_iPstCnt, f_bIsUnicode);
+                this.createNewPst("PST_" + this.m_iPstCnt, f_bIsUnicode);
                 this.m_objCompareTable.Columns.Add("PST_" + this.m_iPstCnt, typeof(int));
                 Application.DoEvents();
                 // The root is handled first, for its own items only. splitBySizeWithStructure does
@@ -322,7 +322,7 @@ namespace QUARENOR.SplitPST
         /// </summary>
         /// <param name="f_strPSTName">String :- destination PST name created</param>
         /// <param name="f_bIsUnicode">Boolean :- destination PST is Unicode or not</param>
-        private void createNewPstByDate(String f_strPSTName, Boolean f_bIsUnicode)
+        private void createNewPst(String f_strPSTName, Boolean f_bIsUnicode)
         {
             // Opens or creates the store file for the given name and makes it current. Later
             // copies, folder lookups and size checks all use m_objDestFolderStore, m_objRDOSession
@@ -383,7 +383,7 @@ namespace QUARENOR.SplitPST
             }
             catch (Exception e)
             {
-                ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "SplitBySize    ->  " + "createNewPstByDate    ->  " + e.StackTrace + Environment.NewLine + e.Message);
+                ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "SplitBySize    ->  " + "createNewPst    ->  " + e.StackTrace + Environment.NewLine + e.Message);
             }
         }
 
@@ -586,7 +586,7 @@ namespace QUARENOR.SplitPST
                                 ind = 0;
                                 this.m_iPstCnt++;
                                 //if New PST is created update the value to zero
-                                this.createNewPstByDate("PST_" + this.m_iPstCnt, f_bIsUnicode);
+                                this.createNewPst("PST_" + this.m_iPstCnt, f_bIsUnicode);
                                 // The column is added right after the store opens, so later
                                 // counting calls for "PST_n" have a column to write to.
                                 this.m_objCompareTable.Columns.Add("PST_" + this.m_iPstCnt, typeof(int));

@@ -57,7 +57,7 @@ namespace QUARENOR.SplitPST
             m_UtilFunctionControl = new UtilFunctions();
             percentEvent += updateProgressBarValue;
             labelEvent += updateLabels;
-            hideProgressBarEvent += SplitBySize_hideProgressBarEvent;
+            hideProgressBarEvent += SplitByYear_hideProgressBarEvent;
             itemCntByDateEvent += incrementItemCountByDate;
         }
         #endregion
@@ -71,7 +71,7 @@ namespace QUARENOR.SplitPST
             SplitStatusControl.UpdateItemCntByDate(itemCnt, folderName, pstName);
         }
 
-        void SplitBySize_hideProgressBarEvent()
+        void SplitByYear_hideProgressBarEvent()
         {
             try
             {
@@ -82,7 +82,7 @@ namespace QUARENOR.SplitPST
             }
             catch (Exception ex)
             {
-                ObjectHolder.m_objLogFile.Error(System.DateTime.Now + "SplitByYear    ->  SplitBySize_hideProgressBarEvent    ->  " + ex.StackTrace + System.Environment.NewLine + ex.Message);
+                ObjectHolder.m_objLogFile.Error(System.DateTime.Now + "SplitByYear    ->  SplitByYear_hideProgressBarEvent    ->  " + ex.StackTrace + System.Environment.NewLine + ex.Message);
             }
         }
 

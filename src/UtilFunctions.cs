@@ -265,7 +265,7 @@ namespace QUARENOR.SplitPST
                     return;
                 }
                 Application.DoEvents();
-                // The path is reduced to the same key addCompareTableColumns stores. The first
+                // The path is reduced to the same key addCompareTableRows stores. The first
                 // segment is dropped so folders from different PST files map to the same row, and
                 // the last segment is rebuilt from Name. A path with no inner backslash is the
                 // root itself and maps to the \RootFolder row added by InitialiseDatatable.
@@ -284,7 +284,7 @@ namespace QUARENOR.SplitPST
                 {
                     FolderPath = "\\RootFolder";
                 }
-                // These replacements must stay identical to those in addCompareTableColumns, or
+                // These replacements must stay identical to those in addCompareTableRows, or
                 // the Find below misses the row.
                 if (FolderPath != string.Empty)
                 {
@@ -342,7 +342,7 @@ namespace QUARENOR.SplitPST
                 m_objCompareTable.PrimaryKey = new DataColumn[] { m_objCompareTable.Columns[1] };
 
                 Application.DoEvents();
-                addCompareTableColumns(rootFolder, ref m_objCompareTable);
+                addCompareTableRows(rootFolder, ref m_objCompareTable);
 
             }
             catch (Exception ex)
@@ -356,7 +356,7 @@ namespace QUARENOR.SplitPST
         /// FolderName holds the cleaned Name and FolderPath holds the key built as in
         /// addCountInCompareTable.
         /// </summary>
-        private void addCompareTableColumns(RDOFolder f_objFolder, ref DataTable m_objCompareTable)
+        private void addCompareTableRows(RDOFolder f_objFolder, ref DataTable m_objCompareTable)
         {
             try
             {
@@ -424,7 +424,7 @@ namespace QUARENOR.SplitPST
                     }
                     catch (Exception ex)
                     {
-                        ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "UtilFunction    ->  addCompareTableColumns    ->  " + ex.StackTrace + Environment.NewLine + ex.Message);
+                        ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "UtilFunction    ->  addCompareTableRows    ->  " + ex.StackTrace + Environment.NewLine + ex.Message);
                     }
 
                     // Recursion happens outside the per-folder try, so a folder whose row failed
@@ -432,7 +432,7 @@ namespace QUARENOR.SplitPST
                     // had subfolders, after their walk.
                     if (Folder.Folders.Count > 0)
                     {
-                        addCompareTableColumns(Folder, ref m_objCompareTable);
+                        addCompareTableRows(Folder, ref m_objCompareTable);
                         if (Folder != null && System.Runtime.InteropServices.Marshal.IsComObject(Folder))
                         {
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(Folder);
@@ -442,7 +442,7 @@ namespace QUARENOR.SplitPST
             }
             catch (Exception ex)
             {
-                ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "UtilFunction    ->  addCompareTableColumns    ->  " + ex.StackTrace + Environment.NewLine + ex.Message);
+                ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "UtilFunction    ->  addCompareTableRows    ->  " + ex.StackTrace + Environment.NewLine + ex.Message);
             }
         }
 

@@ -143,7 +143,7 @@ public class WizardTests
                 form.Controls.OfType<Button>().Single(button => button.Text == "Activate").PerformClick();
                 form.Close();
             };
-            foreach (ToolStripItem item in wizard.Form.toolStripMenuItem10.DropDownItems)
+            foreach (ToolStripItem item in wizard.Form.helpMenuItem.DropDownItems)
             {
                 item.PerformClick();
             }

@@ -321,7 +321,7 @@ namespace QUARENOR.SplitPST
             RDOSession rdoSearchSession = null;
             RDOPstStore rdoDestPstStore;
             RDOFolder rdoDestFolder = null;
-            RDOFolder2 rdoSearchFolder = null;
+            RDOFolder2 rdoSourceFolder = null;
             RDOSearchFolder p_SearchFolder = null;
             RDOMail rdoMail = null;
             int itemCnt = 0;
@@ -385,7 +385,7 @@ namespace QUARENOR.SplitPST
                     }
                     Application.DoEvents();
                     labelEvent.Invoke();
-                    foreach (RDOMail dataRow in p_SearchFolder.Items)
+                    foreach (RDOMail sourceMail in p_SearchFolder.Items)
                     {
                         try
                         {
@@ -400,16 +400,16 @@ namespace QUARENOR.SplitPST
                             // The source parent's FolderPath is the map key. Each distinct source
                             // folder is resolved or created once, and later items from the same
                             // folder reuse it.
-                            rdoSearchFolder = dataRow.Parent as RDOFolder2;
-                            destFolPath = rdoSearchFolder.FolderPath.ToString();
+                            rdoSourceFolder = sourceMail.Parent as RDOFolder2;
+                            destFolPath = rdoSourceFolder.FolderPath.ToString();
 
                             itemCnt++;
                             Application.DoEvents();
                             if (!(objDictionaryDestFolder.ContainsKey(destFolPath)))
                             {
                                 Application.DoEvents();
-                                rdoDestFolder = findFolderThreadPool(rdoSessionDest, rdoSearchFolder,
-                                    m_ObjSourceStore.Name, pstName, destFolPath, rdoSearchFolder, rdoSearchSession);
+                                rdoDestFolder = findFolderThreadPool(rdoSessionDest, rdoSourceFolder,
+                                    m_ObjSourceStore.Name, pstName, destFolPath, rdoSourceFolder, rdoSearchSession);
                                 objDictionaryDestFolder.Add(destFolPath, rdoDestFolder);
                                 // Keeps only the last path segment for the label. For example,
                                 // \\Store\Inbox\Sub gives "Sub".
@@ -424,19 +424,19 @@ namespace QUARENOR.SplitPST
                                 // startup folder, and the listed classes are copied with CopyTo.
                                 // The same file name is overwritten for every item, so the two
                                 // jobs take turns with it.
-                                if (((RDOMail)dataRow).MessageClass != "IPM.Note" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.Appointment" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.Task" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.TaskRequest.Accept" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.TaskRequest.Decline" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.TaskRequest" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.TaskRequest.Update" &&
-                                 ((RDOMail)dataRow).MessageClass != "IPM.Contact")
+                                if (sourceMail.MessageClass != "IPM.Note" &&
+                                 sourceMail.MessageClass != "IPM.Appointment" &&
+                                 sourceMail.MessageClass != "IPM.Task" &&
+                                 sourceMail.MessageClass != "IPM.TaskRequest.Accept" &&
+                                 sourceMail.MessageClass != "IPM.TaskRequest.Decline" &&
+                                 sourceMail.MessageClass != "IPM.TaskRequest" &&
+                                 sourceMail.MessageClass != "IPM.TaskRequest.Update" &&
+                                 sourceMail.MessageClass != "IPM.Contact")
                                 {
                                     lock (this)
                                     {
                                         fiTempMail = new FileInfo(Application.StartupPath + "\\import.msg");
-                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
+                                        sourceMail.SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
                                         rdoMail.Import(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail.Save();
@@ -444,7 +444,7 @@ namespace QUARENOR.SplitPST
                                 }
                                 else
                                 {
-                                    ((RDOMail)dataRow).CopyTo(objDictionaryDestFolder[destFolPath]);
+                                    sourceMail.CopyTo(objDictionaryDestFolder[destFolPath]);
                                 }
 
                                 // itemCnt is the running total for this job, not a per-folder
@@ -471,7 +471,7 @@ namespace QUARENOR.SplitPST
                                             Directory.CreateDirectory(fiTempMail.FullName);
                                         }
                                         fiTempMail = new FileInfo(fiTempMail.FullName + "\\import.msg");
-                                        ((RDOMail)dataRow).SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
+                                        sourceMail.SaveAs(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail = objDictionaryDestFolder[destFolPath].Items.Add(objDictionaryDestFolder[destFolPath].DefaultItemType);
                                         rdoMail.Import(fiTempMail.ToString(), rdoSaveAsType.olMSG);
                                         rdoMail.Save();

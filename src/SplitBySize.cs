@@ -267,7 +267,7 @@ namespace QUARENOR.SplitPST
                 RDOPstStore f_objSourceStore = objDataOfThread.m_objSourceStore;
                 RDOSession f_rdoSession = objDataOfThread.m_rdoSession;
 
-                long tempSymSize = f_selSize;
+                long sizeLeftToSplit = f_selSize;
                 // Store files and the comparison report are named by appending to this path, so it
                 // must already end with a directory separator.
                 m_destFolderPath = f_destPSTPath;
@@ -287,11 +287,11 @@ namespace QUARENOR.SplitPST
                 // The root is handled first, for its own items only. splitBySizeWithStructure does
                 // not descend from the root, so this loop starts each top-level folder and each of
                 // those recurses into its own children.
-                tempSymSize = this.splitBySizeWithStructure(this.m_objSourceStore.IPMRootFolder, this.m_destFolderPath, tempSymSize, f_bIsUnicode);
+                sizeLeftToSplit = this.splitBySizeWithStructure(this.m_objSourceStore.IPMRootFolder, this.m_destFolderPath, sizeLeftToSplit, f_bIsUnicode);
                 for (int folderCnt = 1; folderCnt <= this.m_objSourceStore.IPMRootFolder.Folders.Count; folderCnt++)
                 {
                     RDOFolder newFolder = this.m_objSourceStore.IPMRootFolder.Folders[folderCnt];
-                    tempSymSize = this.splitBySizeWithStructure(newFolder, this.m_destFolderPath, tempSymSize, f_bIsUnicode);
+                    sizeLeftToSplit = this.splitBySizeWithStructure(newFolder, this.m_destFolderPath, sizeLeftToSplit, f_bIsUnicode);
                 }
                 Application.DoEvents();
             }
@@ -480,8 +480,8 @@ namespace QUARENOR.SplitPST
             // the limit, it opens the next store and copies the item there instead. Items larger
             // than the limit are logged and skipped.
             int ind = 0;
-            long sizeSplit = 0;
-            string mailPathNM;
+            long mailSize = 0;
+            string msgFileName;
             RDOMail objMail = null;
             try
             {
@@ -500,10 +500,10 @@ namespace QUARENOR.SplitPST
 
                 // MAPI size in bytes; dividing by 1024 gives KB to match m_lSizeToSplit. For
                 // example 3,145,728 bytes becomes 3072 KB.
-                sizeSplit = f_objFolder.Items[i].Size;
+                mailSize = f_objFolder.Items[i].Size;
 
                 //size conversion
-                sizeSplit = sizeSplit / 1024;
+                mailSize = mailSize / 1024;
 
                 FileInfo f = new FileInfo(m_CurrentPSTPath);
                 if (File.Exists(m_CurrentPSTPath))
@@ -514,9 +514,9 @@ namespace QUARENOR.SplitPST
                 // An item larger than a whole store can never fit, so it is logged and skipped.
                 // The log shows MB by integer division: 3072 KB reads as 3 MB, and anything under
                 // 1024 KB reads as 0 MB.
-                if (sizeSplit > m_lSizeToSplit)
+                if (mailSize > m_lSizeToSplit)
                 {
-                    String message = "Found Mail Size is " + sizeSplit / 1024 + " MB.\nFolder Name is " + f_objFolder.Name + "" + "\nWhich is more than the specified PST size.\nPST Split will ignore this mail and will continue split.";
+                    String message = "Found Mail Size is " + mailSize / 1024 + " MB.\nFolder Name is " + f_objFolder.Name + "" + "\nWhich is more than the specified PST size.\nPST Split will ignore this mail and will continue split.";
                     ObjectHolder.m_objLogFile.Info(message);
                     return;
                 }
@@ -537,12 +537,12 @@ namespace QUARENOR.SplitPST
                         if (objMail.MessageClass != "IPM.Note" && objMail.MessageClass != "IPM.Appointment" && objMail.MessageClass != "IPM.Task" && objMail.MessageClass != "IPM.TaskRequest.Accept" && objMail.MessageClass != "IPM.TaskRequest.Decline" && objMail.MessageClass != "IPM.TaskRequest" && objMail.MessageClass != "IPM.TaskRequest.Update" && objMail.MessageClass != "IPM.Contact")
                         {
                             // The same file is overwritten for each such item.
-                            mailPathNM = Application.StartupPath + @"\import.msg";
-                            objMail.SaveAs(mailPathNM, rdoSaveAsType.olMSG);
+                            msgFileName = Application.StartupPath + @"\import.msg";
+                            objMail.SaveAs(msgFileName, rdoSaveAsType.olMSG);
                             lock (m_LockObject)
                                 {
                                     RDOMail newMail = m_objDestFolder.Items.Add(m_objDestFolder.DefaultItemType);
-                                    newMail.Import(mailPathNM, rdoSaveAsType.olMSG);
+                                    newMail.Import(msgFileName, rdoSaveAsType.olMSG);
                                     newMail.Save();
                                 }
                         }
@@ -554,7 +554,7 @@ namespace QUARENOR.SplitPST
                         {
                             // Added only when the copy did not throw, so failed items do not count
                             // toward the store's size.
-                            this.m_lCurrentPSTSize = this.m_lCurrentPSTSize + sizeSplit;
+                            this.m_lCurrentPSTSize = this.m_lCurrentPSTSize + mailSize;
                         }
                     }
                     catch (Exception e)
@@ -562,7 +562,7 @@ namespace QUARENOR.SplitPST
                         ObjectHolder.m_objLogFile.Error(DateTime.Now.ToString() + "SplitBySize    ->  " + "splitBySizeWithStrucutre    ->  " + e.StackTrace + Environment.NewLine + e.Message);
                         ObjectHolder.m_objLogFile.Debug("Subject::" + objMail.Subject + " Received  date::" + objMail.ReceivedTime + " From::" + objMail.SenderEmailAddress + " Receiver Email Address:: " + objMail.ReceivedByName);
                     }
-                    f_sizeToSplit = f_sizeToSplit - sizeSplit;
+                    f_sizeToSplit = f_sizeToSplit - mailSize;
                     Application.DoEvents();
                     // No null check is needed because the constructor always subscribes a handler.
                     this.itemCntByDateEventHandler(ind, this.m_objDestFolder.Name, this.m_pstName);
@@ -606,18 +606,18 @@ namespace QUARENOR.SplitPST
                             // The item that triggered the rollover goes into the new store, and
                             // its size starts the new store's total.
                             f_objFolder.Items[i].CopyTo(m_objDestFolder);
-                            f_sizeToSplit = f_sizeToSplit - sizeSplit;
+                            f_sizeToSplit = f_sizeToSplit - mailSize;
 
                             //Update count in fix
                             this.itemCntByDateEventHandler(ind, this.m_objDestFolder.Name, this.m_pstName);
                             Application.DoEvents();
                             if (this.m_lCurrentPSTSize == 0)
                             {
-                                this.m_lCurrentPSTSize = sizeSplit;
+                                this.m_lCurrentPSTSize = mailSize;
                             }
                             else
                             {
-                                this.m_lCurrentPSTSize = this.m_lCurrentPSTSize + sizeSplit;
+                                this.m_lCurrentPSTSize = this.m_lCurrentPSTSize + mailSize;
                             }
                         }
                     }
@@ -738,39 +738,39 @@ namespace QUARENOR.SplitPST
             RDOFolder objFolder = null;
             RDOFolder objFolderDest = null;
             RDOFolder folderFrmPth = null;
-            string folderPath = null, folderPath1 = null;
+            string folderPath = null, destFolderPath = null;
             int iDefItemType = 0;
 
             try
             {
                 Application.DoEvents();
                 string previousPath = @"\\";
-                string[] false_PF_MailboxName;
-                folderPath1 = f_rdoSourceFolder.FolderPath;
+                string[] folderNames;
+                destFolderPath = f_rdoSourceFolder.FolderPath;
                 folderPath = f_rdoSourceFolder.FolderPath;
-                folderPath1 = folderPath1.TrimStart('\\');
+                destFolderPath = destFolderPath.TrimStart('\\');
                 // The first path segment, the source store name, is swapped for the destination
                 // store name. "\\Source\Inbox\Work" becomes "<dest>\Inbox\Work", and a folder with
                 // no deeper segment maps to the store root.
-                if (folderPath1.IndexOf('\\') < 0)
+                if (destFolderPath.IndexOf('\\') < 0)
                 {
-                    folderPath1 = f_destStoreName;
+                    destFolderPath = f_destStoreName;
                 }
                 else
                 {
-                    folderPath1 = folderPath1.Substring(folderPath1.IndexOf('\\'));
-                    folderPath1 = f_destStoreName + folderPath1;
+                    destFolderPath = destFolderPath.Substring(destFolderPath.IndexOf('\\'));
+                    destFolderPath = f_destStoreName + destFolderPath;
                 }
                 // Segments are walked from the store down, so each level's parent exists before
                 // the child is looked up or created.
-                false_PF_MailboxName = folderPath1.Split('\\');
+                folderNames = destFolderPath.Split('\\');
 
-                for (int level = 0; level < false_PF_MailboxName.Length; level++)
+                for (int level = 0; level < folderNames.Length; level++)
                 {
                     Application.DoEvents();
                     objFolder = null;
                     // Grows as "\\<dest>\", then "\\<dest>\Inbox\", then "\\<dest>\Inbox\Work\".
-                    previousPath = previousPath + false_PF_MailboxName[level] + "\\";
+                    previousPath = previousPath + folderNames[level] + "\\";
                     // to get DefaultItemType of source folder
                     try
                     {
@@ -815,7 +815,7 @@ namespace QUARENOR.SplitPST
 
                     if (objFolder == null)
                     {
-                        string fName = false_PF_MailboxName[level].Replace("%2F", "/");
+                        string fName = folderNames[level].Replace("%2F", "/");
                         fName = fName.Replace("%25", "%");
                         fName = fName.Replace("%5C", @"\");
                         switch (iDefItemType)

@@ -152,16 +152,16 @@ namespace QUARENOR.SplitPST
                 // One count per year in the range, both ends included: 2012 to 2014 gives 3. The
                 // finally of each year in splitByYear takes one off.
                 m_siNumBusy = l_maxYear - l_minYear + 1;
-                foreach (RDOFolder p_objDestFolder in m_ObjSourceStore.SearchRootFolder.Folders)
+                foreach (RDOFolder searchFolder in m_ObjSourceStore.SearchRootFolder.Folders)
                 {
                     try
                     {
                         // Removes search folders left from an earlier run, so each year's
                         // AddSearchFolder starts from nothing. Any name containing the prefix is
                         // removed, and a delete that fails is ignored.
-                        if (p_objDestFolder.Name.Contains("QUARENOR Yearly Search"))
+                        if (searchFolder.Name.Contains("QUARENOR Yearly Search"))
                         {
-                            p_objDestFolder.Delete();
+                            searchFolder.Delete();
                         }
                     }
                     catch (Exception ex)
@@ -238,11 +238,11 @@ namespace QUARENOR.SplitPST
         {
 
             Application.DoEvents();
-            Dictionary<String, RDOFolder> m_objFolderList = new Dictionary<String, RDOFolder>();
+            Dictionary<String, RDOFolder> l_objFolderList = new Dictionary<String, RDOFolder>();
             ThreadPoolYearlyData l_objThreadPoolData = (ThreadPoolYearlyData)obj;
             string l_destpstPath = l_objThreadPoolData.m_DestinationPath;
             bool l_bIsuniCode = l_objThreadPoolData.m_IsUnicode;
-            int ipstCount = 0;
+            int itemCnt = 0;
             RDOSession rdosession = null;
             RDOPstStore pstDestStore = null;
             RDOFolder p_objDestFolder = null;
@@ -303,13 +303,13 @@ namespace QUARENOR.SplitPST
                     {
                         l_sourceParentFolderPath = ((RDOFolder2)pstDestStore.IPMRootFolder).FolderPath;
                         p_objDestFolder = pstDestStore.IPMRootFolder;
-                        // m_objFolderList maps a folder path to its destination folder, so each
+                        // l_objFolderList maps a folder path to its destination folder, so each
                         // folder is found or created once per year. It is seeded with the
                         // destination root under its own path.
-                        m_objFolderList.Add(l_sourceParentFolderPath, p_objDestFolder);
+                        l_objFolderList.Add(l_sourceParentFolderPath, p_objDestFolder);
                     }
                     Application.DoEvents();
-                    foreach (RDOMail removedMsg1 in newSearchFolder.Items)
+                    foreach (RDOMail sourceMsg in newSearchFolder.Items)
                     {
                         try
                         {
@@ -325,15 +325,15 @@ namespace QUARENOR.SplitPST
                                     break;
                                 }
                                 m_demoCnt++;
-                                l_objSourceFolder = (RDOFolder2)removedMsg1.Parent;
+                                l_objSourceFolder = (RDOFolder2)sourceMsg.Parent;
                                 l_sourceParentFolderPath = l_objSourceFolder.FolderPath;
-                                ipstCount++;
+                                itemCnt++;
                                 Application.DoEvents();
-                                if (!m_objFolderList.ContainsKey(l_sourceParentFolderPath))
+                                if (!l_objFolderList.ContainsKey(l_sourceParentFolderPath))
                                 {
                                     Application.DoEvents();
                                     p_objDestFolder = findFolderThreadPool(rdosession, l_objSourceFolder, l_objThreadPoolData.m_SourceStore.Name, l_stPSTName, l_sourceParentFolderPath);
-                                    m_objFolderList.Add(l_sourceParentFolderPath, p_objDestFolder);
+                                    l_objFolderList.Add(l_sourceParentFolderPath, p_objDestFolder);
                                     // Takes the last path segment for the status label:
                                     // "\\Store\Inbox\Sub" gives "Sub". Substring keeps the leading
                                     // backslash, which TrimStart then removes.
@@ -346,15 +346,15 @@ namespace QUARENOR.SplitPST
                                     // Only the listed message classes are copied with CopyTo.
                                     // Every other class is saved to an .msg file and imported into
                                     // a new item of the destination folder's default type.
-                                    if (removedMsg1.MessageClass != "IPM.Note" && removedMsg1.MessageClass != "IPM.Appointment" && removedMsg1.MessageClass != "IPM.Task" && removedMsg1.MessageClass != "IPM.TaskRequest.Accept" && removedMsg1.MessageClass != "IPM.TaskRequest.Decline" && removedMsg1.MessageClass != "IPM.TaskRequest" && removedMsg1.MessageClass != "IPM.TaskRequest.Update" && removedMsg1.MessageClass != "IPM.Contact")
+                                    if (sourceMsg.MessageClass != "IPM.Note" && sourceMsg.MessageClass != "IPM.Appointment" && sourceMsg.MessageClass != "IPM.Task" && sourceMsg.MessageClass != "IPM.TaskRequest.Accept" && sourceMsg.MessageClass != "IPM.TaskRequest.Decline" && sourceMsg.MessageClass != "IPM.TaskRequest" && sourceMsg.MessageClass != "IPM.TaskRequest.Update" && sourceMsg.MessageClass != "IPM.Contact")
                                     {
                                         // The same file in the application folder is overwritten
                                         // for each item, so items must be handled one at a time
                                         // and the folder must be writable. It is deleted after
                                         // import, so the next item starts with no file.
                                         msgFileName = Application.StartupPath + "\\import.msg";
-                                        removedMsg1.SaveAs(msgFileName, rdoSaveAsType.olMSG);
-                                        newMsg = m_objFolderList[l_sourceParentFolderPath].Items.Add(m_objFolderList[l_sourceParentFolderPath].DefaultItemType);
+                                        sourceMsg.SaveAs(msgFileName, rdoSaveAsType.olMSG);
+                                        newMsg = l_objFolderList[l_sourceParentFolderPath].Items.Add(l_objFolderList[l_sourceParentFolderPath].DefaultItemType);
                                         newMsg.Import(msgFileName, rdoSaveAsType.olMSG);
                                         newMsg.Save();
                                         try
@@ -372,12 +372,12 @@ namespace QUARENOR.SplitPST
                                     }
                                     else
                                     {
-                                        removedMsg1.CopyTo(m_objFolderList[l_sourceParentFolderPath]);
+                                        sourceMsg.CopyTo(l_objFolderList[l_sourceParentFolderPath]);
                                     }
                                     Application.DoEvents();
                                     // Reports this year's running item count for the current
                                     // destination folder.
-                                    itemCntByDateEvent(ipstCount, m_objFolderList[l_sourceParentFolderPath].Name, m_pstName);
+                                    itemCntByDateEvent(itemCnt, l_objFolderList[l_sourceParentFolderPath].Name, m_pstName);
                                 }
                                 catch (Exception exc)
                                 {
@@ -392,8 +392,8 @@ namespace QUARENOR.SplitPST
                                             Directory.CreateDirectory(msgFileName);
                                         }
                                         msgFileName = msgFileName + "\\import.msg";
-                                        removedMsg1.SaveAs(msgFileName, rdoSaveAsType.olMSG);
-                                        newMsg = m_objFolderList[l_sourceParentFolderPath].Items.Add(m_objFolderList[l_sourceParentFolderPath].DefaultItemType);
+                                        sourceMsg.SaveAs(msgFileName, rdoSaveAsType.olMSG);
+                                        newMsg = l_objFolderList[l_sourceParentFolderPath].Items.Add(l_objFolderList[l_sourceParentFolderPath].DefaultItemType);
                                         newMsg.Import(msgFileName, rdoSaveAsType.olMSG);
                                         newMsg.Save();
                                         try
@@ -484,19 +484,19 @@ namespace QUARENOR.SplitPST
         /// </summary>
         static String createQuery(ThreadPoolYearlyData threadPoolYearlyData, String query)
         {
-            String appointmentQuery = "";
             String taskQuery = "";
+            String taskCreationQuery = "";
             String calendarQuery = "";
             String contactQuery = "";
             String mailQuery = "";
-            String qry = "";
+            String mailCreationQuery = "";
             try
             {
                 Application.DoEvents();
                 // Tasks are taken two ways: by StartDate within the year, or, when StartDate is
                 // empty, by CreationTime.
-                appointmentQuery = "(([StartDate] >= '"+threadPoolYearlyData.m_Year+"-01-01 00:00:00' AND [StartDate] <='"+threadPoolYearlyData.m_Year+"-12-31 23:59:59') AND  MessageClass IN ("+ConfigurationManager.AppSettings["TaskMessageClass"]+"))  ";
-                taskQuery = "(([StartDate] IS NULL)AND([CreationTime] >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND [CreationTime] <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  MessageClass IN (" + ConfigurationManager.AppSettings["TaskMessageClass"] + "))  ";
+                taskQuery = "(([StartDate] >= '"+threadPoolYearlyData.m_Year+"-01-01 00:00:00' AND [StartDate] <='"+threadPoolYearlyData.m_Year+"-12-31 23:59:59') AND  MessageClass IN ("+ConfigurationManager.AppSettings["TaskMessageClass"]+"))  ";
+                taskCreationQuery = "(([StartDate] IS NULL)AND([CreationTime] >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND [CreationTime] <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  MessageClass IN (" + ConfigurationManager.AppSettings["TaskMessageClass"] + "))  ";
                 // Calendar items are matched by Start.
                 calendarQuery = "(([Start] >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND [Start] <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  MessageClass LIKE " + ConfigurationManager.AppSettings["CalendarMessageClass"] + ")  ";
                 // Contacts are matched by CreationTime only.
@@ -505,8 +505,8 @@ namespace QUARENOR.SplitPST
                 // mail list covers it.
                 mailQuery = "((ReceivedTime >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND ReceivedTime <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  (MessageClass IN (" + ConfigurationManager.AppSettings["MailMessageClass"] + ")) AND(MessageClass <> " + ConfigurationManager.AppSettings["CalendarMessageClass"] + "))";
                 // Mail with no ReceivedTime falls back on CreationTime.
-                qry = "(([ReceivedTime] IS NULL)AND([CreationTime] >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND [CreationTime] <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  (MessageClass IN (" + ConfigurationManager.AppSettings["MailMessageClass"] + ")) AND(MessageClass <> " + ConfigurationManager.AppSettings["CalendarMessageClass"] + "))";
-                query = calendarQuery + "OR" + contactQuery + "OR" + appointmentQuery + "OR" + taskQuery + "OR" + mailQuery + "OR" + qry;
+                mailCreationQuery = "(([ReceivedTime] IS NULL)AND([CreationTime] >= '" + threadPoolYearlyData.m_Year + "-01-01 00:00:00' AND [CreationTime] <='" + threadPoolYearlyData.m_Year + "-12-31 23:59:59') AND  (MessageClass IN (" + ConfigurationManager.AppSettings["MailMessageClass"] + ")) AND(MessageClass <> " + ConfigurationManager.AppSettings["CalendarMessageClass"] + "))";
+                query = calendarQuery + "OR" + contactQuery + "OR" + taskQuery + "OR" + taskCreationQuery + "OR" + mailQuery + "OR" + mailCreationQuery;
             }
             catch (Exception ex)
             {
@@ -750,7 +750,7 @@ namespace QUARENOR.SplitPST
                 RDOItems rdoItems;
                 RDOFolder rdoFolder;
                 RDOMail rdoMail;
-                String l_sFilterString = null;
+                String l_sFieldName = null;
                 String l_sDateFilterStart = null;
                 String l_sDateFilterEnd = null;
                 try
@@ -768,25 +768,25 @@ namespace QUARENOR.SplitPST
                         switch (rdoFolder.DefaultItemType)
                         {
                             case 1:
-                                l_sFilterString = "Start";
+                                l_sFieldName = "Start";
                                 break;
                             case 3:
-                                l_sFilterString = "StartDate";
+                                l_sFieldName = "StartDate";
                                 break;
                             case 2:
-                                l_sFilterString = "CreationTime";
+                                l_sFieldName = "CreationTime";
                                 break;
                             case 4:
-                                l_sFilterString = "Start";
+                                l_sFieldName = "Start";
                                 break;
                             default:
-                                l_sFilterString = "ReceivedTime";
+                                l_sFieldName = "ReceivedTime";
                                 break;
 
                         }
                         // For an Inbox in 2015 this gives "ReceivedTime >= '2015-01-01 00:00:00'
                         // and ReceivedTime <= '2015-12-31 23:59:59'".
-                        rdoItems = rdoFolder.Items.Restrict(l_sFilterString + " >= '" + l_sDateFilterStart + "' and " + l_sFilterString + " <= '" + l_sDateFilterEnd + "'");
+                        rdoItems = rdoFolder.Items.Restrict(l_sFieldName + " >= '" + l_sDateFilterStart + "' and " + l_sFieldName + " <= '" + l_sDateFilterEnd + "'");
                     }
                     if (rdoItems.Count > 0)
                     {
@@ -925,7 +925,7 @@ namespace QUARENOR.SplitPST
         /// </summary>
         public void findSimilarFoldObj(RDOFolder p_objDestFolder, String pstFolderPath)
         {
-            String rootFolderPath1 = null;
+            String sourceFolderPath = null;
             String folderPath = null;
             try
             {
@@ -937,17 +937,17 @@ namespace QUARENOR.SplitPST
                 // path becomes just the store root.
                 if (folderPath.IndexOf('\\') < 0)
                 {
-                    rootFolderPath1 = "\\\\" + m_ObjSourceStore.Name;
+                    sourceFolderPath = "\\\\" + m_ObjSourceStore.Name;
                 }
                 else
                 {
                     folderPath = folderPath.Substring(folderPath.IndexOf('\\'));
-                    rootFolderPath1 = "\\\\" + m_ObjSourceStore.Name + folderPath;
+                    sourceFolderPath = "\\\\" + m_ObjSourceStore.Name + folderPath;
                 }
-                rootFolderPath1 = rootFolderPath1.TrimEnd('\\');
+                sourceFolderPath = sourceFolderPath.TrimEnd('\\');
 
 
-                findFolderRecur(p_objDestFolder, rootFolderPath1);
+                findFolderRecur(p_objDestFolder, sourceFolderPath);
             }
             catch (Exception ex)
             {

@@ -103,8 +103,8 @@ namespace QUARENOR.SplitPST
                 // base class already set are kept.
                 CreateParams handleParam = base.CreateParams;
 
-                handleParam.ExStyle |= (int)0x02000000;
-                handleParam.ExStyle |= (int)0x00080000;
+                handleParam.ExStyle |= 0x02000000;
+                handleParam.ExStyle |= 0x00080000;
                 return handleParam;
             }
         }
@@ -345,7 +345,7 @@ namespace QUARENOR.SplitPST
                     ObjectHolder.m_objLogFile.Debug("***** Split PST :: By Date *****");
                     // Parsed with the current culture. Text that does not parse throws, and that
                     // exception is logged and rethrown.
-                    DateTime date = DateTime.Parse((String)ObjectHolder.subSplitOptionText);
+                    DateTime date = DateTime.Parse(ObjectHolder.subSplitOptionText);
                     SplitByDate splitDate = new SplitByDate(m_SplitStatusControl);
                     splitDate.SplitOld(date, m_SelectSourcePSTControl.m_ObjSourceStore, m_destPSTPath, Unicode, m_objMainFormSession);
                     m_ComparePST = splitDate.m_objCompareTable;

@@ -276,7 +276,7 @@ namespace QUARENOR.SplitPST
                     Directory.CreateDirectory(f_destPSTPath);
                 }
                 Application.DoEvents();
-                this.m_lSizeToSplit = (long)f_selSize;
+                this.m_lSizeToSplit = f_selSize;
                 this.m_objSourceStore = f_objSourceStore;
                 this.m_objSourceRDOSession = f_rdoSession;
                 this.getFolderCount(this.m_objSourceStore.IPMRootFolder);
@@ -516,7 +516,7 @@ namespace QUARENOR.SplitPST
                 // 1024 KB reads as 0 MB.
                 if (mailSize > m_lSizeToSplit)
                 {
-                    String message = "Found Mail Size is " + mailSize / 1024 + " MB.\nFolder Name is " + f_objFolder.Name + "" + "\nWhich is more than the specified PST size.\nPST Split will ignore this mail and will continue split.";
+                    String message = "Found Mail Size is " + mailSize / 1024 + " MB.\nFolder Name is " + f_objFolder.Name + "\nWhich is more than the specified PST size.\nPST Split will ignore this mail and will continue split.";
                     ObjectHolder.m_objLogFile.Info(message);
                     return;
                 }

@@ -33,24 +33,19 @@ namespace QUARENOR.SplitPST
         /// <summary>
         /// Function to create datetime from day month year hour minutes and seconds.
         /// </summary>
-        /// <param name="p_iDay"></param>
-        /// <param name="p_iMonth"></param>
-        /// <param name="p_iSec"></param>
-        /// <param name="p_iMin"></param>
-        /// <param name="p_iHr"></param>
-        /// <param name="p_iYear"></param>
+        /// <param name="day"></param>
+        /// <param name="month"></param>
+        /// <param name="sec"></param>
+        /// <param name="min"></param>
+        /// <param name="hour"></param>
+        /// <param name="year"></param>
         /// <returns></returns>
-        internal string createDateTime(int p_iDay, int p_iMonth, int p_iSec, int p_iMin, int p_iHr, int p_iYear)
+        internal string createDateTime(int day, int month, int sec, int min, int hour, int year)
         {
             // Parameters arrive as day, month, second, minute, hour, year, so a caller passing
             // them in the usual date order gets a wrong result. Every part except the year gets
             // StringZero prefixed when it is below 10. Any exception is logged and the empty
             // string is returned.
-            int day = 0;
-            int month = 0;
-            int hour = 0;
-            int min = 0;
-            int sec = 0;
             int secPrev = 0;
             string secPrev1 = "";
             string day1 = "";
@@ -62,12 +57,7 @@ namespace QUARENOR.SplitPST
 
             try
             {
-                day = p_iDay;
-                month = p_iMonth;
-                sec = p_iSec;
-                min = p_iMin;
-                hour = p_iHr;
-                year1 = p_iYear.ToString();
+                year1 = year.ToString();
                 // DoEvents runs pending UI messages on this thread so the form stays responsive;
                 // event handlers may therefore run before this method returns.
                 Application.DoEvents();

@@ -67,7 +67,7 @@ namespace QUARENOR.SplitPST
 
         #endregion
 
-        #region Spilt by Size Wizard
+        #region Split by Size Wizard
 
         internal const string FolderLabel = "By Folder";
        
@@ -81,7 +81,7 @@ namespace QUARENOR.SplitPST
 
         #endregion
 
-        #region stirngs for open PST file dialog
+        #region strings for open PST file dialog
 
         /// <summary>
         /// The file dialog filter takes the form "description|pattern". Without the bar the dialog
@@ -126,7 +126,7 @@ namespace QUARENOR.SplitPST
         #endregion
 
         //DemoVersion data string
-        #region DmeoVersion Messages
+        #region DemoVersion Messages
 
         internal const int DemoCount = 50;
         /// <summary>

@@ -318,7 +318,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// this*Emods function is used for creating a new PST.
+        /// used for creating a new PST.
         /// </summary>
         /// <param name="f_strPSTName">String :- destination PST name created</param>
         /// <param name="f_bIsUnicode">Boolean :- destination PST is Unicode or not</param>
@@ -471,7 +471,7 @@ namespace QUARENOR.SplitPST
 
 
         /// <summary>
-        /// used for copying the mails into the destination pst using thread pool
+        /// used for copying one mail into the destination pst
         /// </summary>
         /// <param name="obj">Object of class containing desired parameters</param>
         private void SplitBySizeThreadPool(Object obj)
@@ -608,7 +608,6 @@ namespace QUARENOR.SplitPST
                             f_objFolder.Items[i].CopyTo(m_objDestFolder);
                             f_sizeToSplit = f_sizeToSplit - mailSize;
 
-                            //Update count in fix
                             this.itemCntByDateEventHandler(ind, this.m_objDestFolder.Name, this.m_pstName);
                             Application.DoEvents();
                             if (this.m_lCurrentPSTSize == 0)
@@ -635,7 +634,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// this*Emods function is used for recursively creating a folder structure within the creted PST.
+        /// used for recursively creating a folder structure within the created PST.
         /// </summary>
         /// <param name="startFolder">Redemption.RDOFolder :- source root folder</param>
         /// <param name="destRootFolder">Redemption.RDOFolder :- destination root folder</param>
@@ -693,7 +692,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// this*Emods function is used for assigning the destination root folder to destination folder.
+        /// used for assigning the destination root folder to destination folder.
         /// </summary>
         /// <param name="p_objRootFolder">Redemption.RDOFolder :- destination root folder</param>
         /// <param name="p_objFolderToAssign">Redemption.RDOFolder :- destination folder to be assigned</param>
@@ -723,7 +722,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// this*Emods funcion is used for finding the folder or creating the folder if not exist.
+        /// used for finding the folder or creating the folder if not exist.
         /// </summary>
         /// <param name="f_rdoSession">Redemption.RDOSession :- Redemption session</param>
         /// <param name="f_destStore">Redemption.RDOPSTStore :- destination RDO PST store</param>
@@ -865,7 +864,7 @@ namespace QUARENOR.SplitPST
         }
 
         /// <summary>
-        /// getFoldertCount :- this*Emods function is used for getting the total folder count.
+        /// used for getting the total folder count.
         /// </summary>
         /// <param name="f_startFolder">Redemption.RDOFolder :- start folder (generally root folder)</param>
         private void getFolderCount(RDOFolder f_startFolder)

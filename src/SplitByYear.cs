@@ -686,7 +686,6 @@ namespace QUARENOR.SplitPST
                     // detaches it before the next year.
                     if (m_DestPstStore != null)
                     {
-                        //Added as stage 2 for writing count to compare csv file
                         m_UtilFunctionControl.AddCountOfSubFolderForSingleCopy((RDOFolder2)m_DestPstStore.IPMRootFolder, m_pstName, ref m_objCompareTable);
                         m_DestPstStore.Save();
                         try
@@ -931,7 +930,6 @@ namespace QUARENOR.SplitPST
             {
 
 
-                // insert check \\xyz structure to rootFolderPath
                 folderPath = pstFolderPath.TrimStart('\\');
                 // "\Mailbox\Inbox\Sub" becomes "\\" + store name + "\Inbox\Sub". A store-level
                 // path becomes just the store root.
